@@ -1,0 +1,9 @@
+/// <summary>
+/// Selects which card pool a roll draws from.
+/// </summary>
+public enum RollCardType
+{
+    Random,
+    Normal,
+    Golden
+}

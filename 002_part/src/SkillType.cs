@@ -1,0 +1,11 @@
+/// <summary>
+/// Names match several AchievmentType members.
+/// </summary>
+public enum SkillType
+{
+    QuickCash,
+    BusinessSuperCharged,
+    AutoTap,
+    CashStackChance,
+    HandOfMidas
+}

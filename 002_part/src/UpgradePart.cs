@@ -1,0 +1,14 @@
+/// <summary>
+/// Vehicle parts that can be upgraded.
+/// </summary>
+public enum UpgradePart
+{
+    MaxSpeed,
+    MaxAcc,
+    Brake,
+    HorizontalSpeed,
+    GearBox,
+    Nos,
+    Body,
+    Reserve
+}

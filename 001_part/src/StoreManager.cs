@@ -100,7 +100,7 @@ public class StoreManager : MonoBehaviour
                     state = PurchaseState.PurchaseSuccessful;
                 }
             } else {
-                state = restore ? PurchaseState.PurchaseFailedRestore : PurchaseState.PurchaseFailed;
+                state = restore ? PurchaseState.RestoreFailed : PurchaseState.PurchaseFailed;
             }
             if (success) {
                 if (!isPurchased (item , _token)) {

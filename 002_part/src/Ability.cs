@@ -139,4 +139,31 @@ public class Ability {
 		
 	}
 
+	/// <summary>
+	/// A card's talent gets the phrases of the ability rows; CardInfo shows its multiplier beside
+	/// them.
+	/// </summary>
+	public void setTalentDisscusion()
+	{
+		setFlags();
+		switch (abilityType)
+		{
+		case AbilityType.UpgradeProfit:
+			discussion = GameManager.Instance.buildings [buildingFlag].name + " ﺪﻣﺁﺭﺩ";
+			break;
+		case AbilityType.UpgradeAllProfit:
+			discussion = "ﺎﻫ ﺪﻣﺁﺭﺩ ﻪﻤﻫ";
+			break;
+		case AbilityType.UpgradeTapProfit:
+			discussion = "ﻥﺩﺮﻛ ﭗﺗ ﺪﻣﺁﺭﺩ";
+			break;
+		case AbilityType.ReduceCost:
+			discussion = GameManager.Instance.buildings [buildingFlag].name + " ﺎﻘﺗﺭﺍ ﺖﻤﯿﻗ";
+			break;
+		case AbilityType.ReduceAllCost:
+			discussion = "ﺖﻤﯿﻗ ﺶﻫﺎﻛ";
+			break;
+		}
+	}
+
 }

@@ -58,18 +58,21 @@ public class Asghar : MonoBehaviour
                 // next tick moves on to the next entry.
                 Destroy(allMoney[toCollect], m_Anim.GetCurrentAnimatorStateInfo(0).length / 3);
                 allMoney.RemoveAt(toCollect);
+                DialogWhileCollecting();
             }
             else if (allMoney[toCollect].transform.position.y - player.transform.position.y < UpCollectRadius && allMoney[toCollect].transform.position.y - player.transform.position.y > 0)
             {
                 m_Anim.SetTrigger("CollectMoneyFromAbove");
                 Destroy(allMoney[toCollect], m_Anim.GetCurrentAnimatorStateInfo(0).length / 3);
                 allMoney.RemoveAt(toCollect);
+                DialogWhileCollecting();
             }
             else if (allMoney[toCollect].transform.position.y > ground.transform.position.y - 0.3f && allMoney[toCollect].transform.position.y < ground.transform.position.y + 0.3f)
             {
                 m_Anim.SetTrigger("CollectMoneyFromGround");
                 Destroy(allMoney[toCollect], m_Anim.GetCurrentAnimatorStateInfo(0).length / 3);
                 allMoney.RemoveAt(toCollect);
+                DialogWhileCollecting();
             }
             else if (allMoney[toCollect].GetComponent<Money>().speed != GameManager.Instance.backGround.GetComponent<BackGround>().cashStackSpeed)
             {

@@ -3,7 +3,7 @@
 /// </summary>
 public enum CardType
 {
-    GoldenCard, //0
+    Golden, //0
     BurstCash,
     TapProfit,
     LuckChance,

@@ -38,6 +38,7 @@ public class PanelManager : MonoBehaviour
 
     public Text totalDiomondsText;
     public Text fatCatTimerText;
+    public Text doubleProfitTimerText;
     public Text rocketBoyEnableText;
     public Text diamondNotificationText;
     public Text idleIncomeText;
@@ -606,6 +607,14 @@ public class PanelManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows the double-profit time left on the main screen, in the perk's clock form.
+    /// </summary>
+    public void SetTimerDoubleProfit(double time)
+    {
+        doubleProfitTimerText.text = GameManager.Instance.DoubleProfit.changeToClockForm((int)time);
+    }
+
     public void OpenDiamondNotification(bool isOpen, bool autoClose)
     {
         diamondNotificationText.text = GameManager.Instance.diamonds.ToString();
@@ -712,7 +721,7 @@ public class PanelManager : MonoBehaviour
     public void OpenRankUpPanel(bool isOpen)
     {
         // rank must be at least 1 here, or the medal index goes below zero.
-        rankUpIcon.sprite = medals[GameManager.Instance.rank - 1];
+        rankUpPanelIcon.sprite = medals[GameManager.Instance.rank - 1];
 
         if (isOpen)
         {

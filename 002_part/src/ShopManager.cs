@@ -45,7 +45,7 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     private void StoreManager_OnPurchaseFinishedEvent(PurchaseState state, string itemId, Action _itemAchievedCallBack)
     {
-        if (state == PurchaseState.Purchased)
+        if (state == PurchaseState.PurchaseSuccessful)
         {
             DidPurchaseAnyItem = true;
             switch (itemId)

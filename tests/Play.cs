@@ -17,6 +17,25 @@ public static class Play
         return prefs;
     }
 
+    public static GameManager Start()
+    {
+        ResetStatics();
+        Engine.PlayerPrefsFile = prefs ?? TempPrefs();
+        Engine.ThrowOnError = true;
+        GameManager game = Scene.Load();
+        Engine.Step();
+        return game;
+    }
+
+    /// <summary>
+    /// Quits and starts again on the same PlayerPrefs file.
+    /// </summary>
+    public static GameManager Restart()
+    {
+        Engine.Quit();
+        return Start();
+    }
+
     public static void End()
     {
         Engine.Reset();

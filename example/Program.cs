@@ -181,7 +181,7 @@ public static class Program
     /// An object by name, or by a path from a name whose further steps are child names or child
     /// indexes (Canvas/Options/Sound, BuildingListContent/0/Upgrade); an active one first.
     /// </summary>
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         string[] steps = name.Split('/');
         GameObject found = null;

@@ -84,7 +84,11 @@ public static class Program
                 return;
             case "show":
                 GameObject root = Find(rest.Length == 0 ? "Canvas" : rest);
-                if (root != null)
+                if (root != null && !root.activeInHierarchy)
+                {
+                    Console.WriteLine(root.name + " is not on the screen");
+                }
+                else if (root != null)
                 {
                     Show(root, root.name);
                 }

@@ -1278,7 +1278,7 @@ public class GameManager : MonoBehaviour
                             {
                                 //اختلاف بین میزان دابل پروفیت یا چاق گربه با تایمر بیزینس
                                 double surRemaindSecond1 = minTime - buildings[i].timer;
-                                int numberofTimes1 = (int)(surRemaindSecond1 / buildings[i].period) + 1;
+                                int numberofTimes1 = (int)Math.Floor(surRemaindSecond1 / buildings[i].period) + 1;
 
                                 incomeSum += numberofTimes1 * buildings[i].getIncome() * 4;
 
@@ -1286,27 +1286,30 @@ public class GameManager : MonoBehaviour
                                 // Payouts after the shorter boost ends are counted from the
                                 // leftover of the previous stretch, so the period alignment
                                 // carries across.
-                                int numberofTimes2 = (int)(((resultSeconds - minTime) - surRemaindSecond1 % buildings[i].period) / buildings[i].period) + 1;
+                                double surRemaindSecond2 = (resultSeconds - minTime) + (surRemaindSecond1 % buildings[i].period + buildings[i].period) % buildings[i].period;
+                                int numberofTimes2 = (int)(surRemaindSecond2 / buildings[i].period);
 
                                 incomeSum += numberofTimes2 * buildings[i].getIncome() * 2;
-                                buildings[i].timer = buildings[i].period - ((resultSeconds - minTime - (surRemaindSecond1 % buildings[i].period)) % buildings[i].period);
+                                buildings[i].timer = buildings[i].period - (surRemaindSecond2 % buildings[i].period);
                             }
                             else if (resultSeconds > maxTime)
                             {
                                 // تایمر دابل / چاق گربه کمتر
                                 double surRemaindSecond1 = minTime - buildings[i].timer;
-                                int numberofTimes1 = (int)(surRemaindSecond1 / buildings[i].period) + 1;
+                                int numberofTimes1 = (int)Math.Floor(surRemaindSecond1 / buildings[i].period) + 1;
 
                                 incomeSum += numberofTimes1 * buildings[i].getIncome() * 4;
 
 
-                                int numberofTimes2 = (int)(((resultSeconds - minTime) - surRemaindSecond1 % buildings[i].period) / buildings[i].period) + 1;
+                                double surRemaindSecond2 = (maxTime - minTime) + (surRemaindSecond1 % buildings[i].period + buildings[i].period) % buildings[i].period;
+                                int numberofTimes2 = (int)(surRemaindSecond2 / buildings[i].period);
 
                                 incomeSum += numberofTimes2 * buildings[i].getIncome() * 2;
                                 // تایمر دابل / چاق گربه بیشتر
-                                int numberofTimes3 = (int)((resultSeconds - maxTime - ((resultSeconds - minTime) - surRemaindSecond1 % buildings[i].period) % buildings[i].period) / buildings[i].period + 1);
+                                double surRemaindSecond3 = (resultSeconds - maxTime) + surRemaindSecond2 % buildings[i].period;
+                                int numberofTimes3 = (int)(surRemaindSecond3 / buildings[i].period);
                                 incomeSum += numberofTimes3 * buildings[i].getIncome();
-                                buildings[i].timer = buildings[i].period - ((resultSeconds - maxTime - ((resultSeconds - minTime) - surRemaindSecond1 % buildings[i].period) % buildings[i].period) % buildings[i].period);
+                                buildings[i].timer = buildings[i].period - (surRemaindSecond3 % buildings[i].period);
                             }
                         }
                         else if (DoubleProfit.doubleProfitTimer == 0 || fatCat.timer == 0)
@@ -1333,10 +1336,10 @@ public class GameManager : MonoBehaviour
                                 else if (surTimer - resultSeconds <= 0)
                                 {
                                     double surRemaindSecond1 = surTimer - buildings[i].timer;
-                                    int surNumberofTimes1 = (int)(surRemaindSecond1 / buildings[i].period) + 1;
+                                    int surNumberofTimes1 = (int)Math.Floor(surRemaindSecond1 / buildings[i].period) + 1;
                                     incomeSum += surNumberofTimes1 * buildings[i].getIncome() * 2;
 
-                                    double surRemaindSecond2 = (resultSeconds - surTimer) + surRemaindSecond1 % buildings[i].period;
+                                    double surRemaindSecond2 = (resultSeconds - surTimer) + (surRemaindSecond1 % buildings[i].period + buildings[i].period) % buildings[i].period;
                                     int surNumberofTimes2 = (int)(surRemaindSecond2 / buildings[i].period);
                                     incomeSum += surNumberofTimes2 * buildings[i].getIncome();
 

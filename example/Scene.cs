@@ -728,13 +728,14 @@ public static class Scene
         rocketBoy.boxPrefab.AddComponent<Money>().speed = 3;
         rocketBoy.button = MakeButton("RocketBoyButton", canvas, rocketBoy.Clicked);
         pm.rocketBoyPanel = Make("RocketBoyOffer", canvas, false);
-        MakeButton("AcceptRocketOffer", pm.rocketBoyPanel, () => gm.RocketBoyOfferAccepted(true));
+        // An accepted offer closes, as the fat cat's does.
+        MakeButton("AcceptRocketOffer", pm.rocketBoyPanel, () => gm.RocketBoyOfferAccepted(true)).onClick.AddListener(() => pm.rocketBoyPanel.SetActive(false));
         MakeButton("CloseRocketOffer", pm.rocketBoyPanel, () => pm.OpenRocketBoyPanel(false));
         pm.rocketBoyAcceptPanel = Make("RocketBoyReward", canvas, false);
         MakeButton("CollectRocketReward", pm.rocketBoyAcceptPanel, () => pm.RocketBoyCollect(true));
         pm.rocketBoySecond = Make("RocketBoySecondOffer", canvas, false);
         pm.rocketBoyMoneyAmt = MakeText("RocketBoyOfferAmount", pm.rocketBoySecond);
-        MakeButton("AcceptSecondOffer", pm.rocketBoySecond, () => gm.RocketBoyOfferAccepted(false));
+        MakeButton("AcceptSecondOffer", pm.rocketBoySecond, () => gm.RocketBoyOfferAccepted(false)).onClick.AddListener(() => pm.rocketBoySecond.SetActive(false));
         MakeButton("CloseSecondOffer", pm.rocketBoySecond, pm.CloseRocketBoySecondPanel);
         pm.rocketBoySecondAccept = Make("RocketBoySecondReward", canvas, false);
         pm.rocketBoyAcceptMoneyAmt = MakeText("RocketBoyRewardAmount", pm.rocketBoySecondAccept);

@@ -225,6 +225,18 @@ public class Perk : MonoBehaviour
             descriptionText.text = "(" + GameManager.Instance.TextNumber(GameManager.Instance.GetBusinessProfit(86400)) + descriptionString;
         }
         
+        if (type != PerkType.BuyDiamond && type != PerkType.Cloth)
+        {
+            priceText.text = price.ToString();
+            // This only enables the button when affordable and never disables it, so the cooldown
+            // branch below is the only place that turns it off.
+            if (price <= GameManager.Instance.diamonds)
+            {
+                buyButton.GetComponent<Button>().interactable = true;
+                buyImg.sprite = buyOnImg;
+            }
+        }
+
         if(type == PerkType.ResetSkillCD)
         {
 
@@ -235,18 +247,6 @@ public class Perk : MonoBehaviour
                 buyImg.sprite = buyOffImg;
             }
             else
-            {
-                buyButton.GetComponent<Button>().interactable = true;
-                buyImg.sprite = buyOnImg;
-            }
-        }
-
-        if (type != PerkType.BuyDiamond && type != PerkType.Cloth)
-        {
-            priceText.text = price.ToString();
-            // This only enables the button when affordable and never disables it, so the cooldown
-            // branch above is the only place that turns it off.
-            if (price <= GameManager.Instance.diamonds)
             {
                 buyButton.GetComponent<Button>().interactable = true;
                 buyImg.sprite = buyOnImg;

@@ -66,7 +66,12 @@ public class Skill : MonoBehaviour
 
     void Update()
     {
-        if (!finishedExecution)
+        if (!finishedExecution && executionTimer <= 0)
+        {
+            // The effect was ended from outside: a prestige zeroes it and resets what it changed.
+            finishedExecution = true;
+        }
+        else if (!finishedExecution)
         {
             executionTimer -= Time.deltaTime;
             if (type == SkillType.AutoTap)

@@ -129,8 +129,9 @@ public static class Program
     {
         string[] parts = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         float x = 0, y = 2;
-        if (parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-            && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y) || parts.Length == 0)
+        bool at = parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+        if (parts.Length == 0 || at)
         {
             GameManager.Instance.backGround.GetComponent<BackGround>().OnPointerUp(Press(x, y));
             return;

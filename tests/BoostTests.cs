@@ -134,6 +134,7 @@ public class BoostTests : IDisposable
         Unlock(game);
         Assert.Equal(2, game.buildings[0].period);
         Assert.Equal(5, game.player.cashStackChance);
+        Assert.Same(game.backGround.GetComponent<BackGround>().cashStackPrefab, game.backGround.GetComponent<BackGround>().currentCashStack);
         Assert.All(game.skills, s => Assert.True(s.isReadyToUse));
     }
 

@@ -68,8 +68,8 @@ public class Skill : MonoBehaviour
     {
         if (!finishedExecution && executionTimer <= 0)
         {
-            // The effect was ended from outside: a prestige zeroes it and resets what it changed.
-            finishedExecution = true;
+            // Ended from outside: a prestige zeroes the effect and resets the numbers it changed.
+            EndExecution(false);
         }
         else if (!finishedExecution)
         {
@@ -80,7 +80,7 @@ public class Skill : MonoBehaviour
             }
             if (executionTimer <= 0)
             {
-                EndExecution();
+                EndExecution(true);
             }
         }
         else if (timer > 0)
@@ -196,17 +196,24 @@ public class Skill : MonoBehaviour
         }
     }
 
-    void EndExecution()
+    /// <summary>
+    /// revert takes back the numbers the effect changed and starts the cooldown; the looks and the
+    /// rocket boy's flag go back either way.
+    /// </summary>
+    void EndExecution(bool revert)
     {
         GameManager gameManager = GameManager.Instance;
         BackGround backGround = gameManager.backGround.GetComponent<BackGround>();
         switch (type)
         {
             case SkillType.BusinessSuperCharged:
-                for (int i = 0; i < gameManager.buildings.Count; i++)
+                if (revert)
                 {
-                    gameManager.buildings[i].period *= number;
-                    gameManager.buildings[i].timer *= number;
+                    for (int i = 0; i < gameManager.buildings.Count; i++)
+                    {
+                        gameManager.buildings[i].period *= number;
+                        gameManager.buildings[i].timer *= number;
+                    }
                 }
                 if (gameObject == gameManager.rocketBoySkill)
                 {
@@ -215,7 +222,10 @@ public class Skill : MonoBehaviour
                 Destroy(backGround.superChargerObj);
                 break;
             case SkillType.CashStackChance:
-                gameManager.player.cashStackChance /= number;
+                if (revert)
+                {
+                    gameManager.player.cashStackChance /= number;
+                }
                 backGround.currentCashStack = backGround.cashStackPrefab;
                 break;
             case SkillType.HandOfMidas:
@@ -226,7 +236,10 @@ public class Skill : MonoBehaviour
         }
 
         executionTimer = 0;
-        timer = coolDown;
+        if (revert)
+        {
+            timer = coolDown;
+        }
         finishedExecution = true;
     }
 }

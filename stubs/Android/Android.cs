@@ -11,33 +11,18 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         protected readonly string m_ClassName;
-        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
-        public void Call(string methodName, params object[] args) { Native(methodName, args); }
-
-        public T Call<T>(string methodName, params object[] args)
-        {
-            Native(methodName, args);
-            return Result<T>(methodName);
-        }
-
+        public AndroidJavaObject(string className) { m_ClassName = className; }
         public void CallStatic(string methodName, params object[] args) { Native(methodName, args); }
 
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            Native(methodName, args);
-            return Result<T>(methodName);
-        }
-
         // An object field reads as a new object named after the field.
-        public T GetStatic<T>(string fieldName) { return Result<T>(fieldName); }
-        public void Dispose() { }
-
-        static T Result<T>(string name)
+        public T GetStatic<T>(string fieldName)
         {
             if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
-                return (T)(object)new AndroidJavaObject(name);
+                return (T)(object)new AndroidJavaObject(fieldName);
             return default(T);
         }
+
+        public void Dispose() { }
 
         protected virtual void Native(string methodName, object[] args)
         {
@@ -75,9 +60,9 @@ namespace UnityEngine
                 if ((object)bridge == null)
                     Debug.LogWarning("Android: no AndroidBridge in the scene to answer the purchase of " + sku);
                 else if (token == null)
-                    bridge.SendMessage("PurhcaseFailed", sku + ",");
+                    Engine.SendMessage(bridge, "PurhcaseFailed", sku + ",");
                 else
-                    bridge.SendMessage("PurhcaseSucceed", sku + "," + token);
+                    Engine.SendMessage(bridge, "PurhcaseSucceed", sku + "," + token);
             }
         }
 
@@ -98,7 +83,6 @@ namespace UnityEngine
 
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
     }
 }

@@ -1,21 +1,16 @@
 // Stand-in for ScottGarland.BigInteger: hands on to System.Numerics.BigInteger, with only what the
 // game's scripts use (comparison with and division by small numbers).
-using System;
-
 namespace ScottGarland
 {
-    public struct BigInteger : IEquatable<BigInteger>
+    public struct BigInteger
     {
         readonly System.Numerics.BigInteger m_Value;
         BigInteger(System.Numerics.BigInteger value) { m_Value = value; }
         public static implicit operator BigInteger(int value) { return new BigInteger(value); }
-        public static implicit operator BigInteger(long value) { return new BigInteger(value); }
         public static bool operator ==(BigInteger a, BigInteger b) { return a.m_Value == b.m_Value; }
         public static bool operator !=(BigInteger a, BigInteger b) { return a.m_Value != b.m_Value; }
         public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(a.m_Value / b.m_Value); }
-        public bool Equals(BigInteger other) { return m_Value == other.m_Value; }
-        public override bool Equals(object obj) { return obj is BigInteger && Equals((BigInteger)obj); }
+        public override bool Equals(object obj) { return obj is BigInteger && m_Value == ((BigInteger)obj).m_Value; }
         public override int GetHashCode() { return m_Value.GetHashCode(); }
-        public override string ToString() { return m_Value.ToString(); }
     }
 }

@@ -42,8 +42,6 @@ namespace UnityEngine
             Transform t = root.m_Transform;
             if (place)
             {
-                if (parent != null)
-                    t.SetParentInternal(parent);
                 t.position = position;
                 t.rotation = rotation;
             }
@@ -78,7 +76,6 @@ namespace UnityEngine
                 if (c is Transform || c.m_Destroyed)
                     continue;
                 Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.m_Enabled = c.m_Enabled;
                 copy.Attach(n);
                 map[c] = n;
                 components.Add(c);
@@ -102,7 +99,7 @@ namespace UnityEngine
                 return fields;
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType) && t != typeof(Object)
-                && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform)
+                && t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(Transform)
                 && t != typeof(RectTransform); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(AnyInstance))

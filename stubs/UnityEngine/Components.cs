@@ -17,25 +17,20 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public Font() { }
-        public Font(string name) { this.name = name; }
     }
 
     public class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
         }
     }
 
     // Screen coordinates are world coordinates in the stand-in.
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public static Camera main
         {
@@ -44,7 +39,7 @@ namespace UnityEngine
                 foreach (GameObject go in Engine.Objects)
                 {
                     Camera c = go.GetComponent<Camera>();
-                    if ((object)c != null && c.m_Enabled && go.activeInHierarchy)
+                    if ((object)c != null && go.activeInHierarchy)
                         return c;
                 }
                 return null;
@@ -54,7 +49,7 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
-    public class Collider2D : Behaviour
+    public class Collider2D : Component
     {
     }
 
@@ -64,24 +59,17 @@ namespace UnityEngine
         public Material sharedMaterial { get { return m_SharedMaterial; } set { m_SharedMaterial = value; } }
     }
 
-    // Plays (in name only) for `duration` game seconds after Play; plays when it becomes active.
+    // Plays (in name only) for a game second after Play, or until Stop when looping; plays when it
+    // becomes active.
     public class ParticleSystem : Component
     {
-        public float duration = 1f;
+        const float Duration = 1f;
         public bool loop;
-        public bool playOnAwake = true;
         double m_PlayedAt;
         bool m_Playing;
+        void OnEnable() { Play(false); }
 
-        void OnEnable()
-        {
-            if (playOnAwake)
-                Play(false);
-        }
-
-        public bool isPlaying { get { return m_Playing && (loop || Engine.s_Time < m_PlayedAt + duration); } }
-
-        public void Play(bool withChildren = true)
+        public void Play(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
             {
@@ -90,19 +78,19 @@ namespace UnityEngine
             }
         }
 
-        public void Stop(bool withChildren = true)
+        public void Stop(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
                 ps.m_Playing = false;
         }
 
-        public void Clear(bool withChildren = true) { Stop(withChildren); }
+        public void Clear(bool withChildren) { Stop(withChildren); }
 
-        public bool IsAlive(bool withChildren = true)
+        public bool IsAlive(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
             {
-                if (ps.isPlaying)
+                if (ps.m_Playing && (ps.loop || Engine.s_Time < ps.m_PlayedAt + Duration))
                     return true;
             }
             return false;
@@ -130,14 +118,12 @@ namespace UnityEngine
         public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
     }
 
-    // Keeps parameters and a state name; the host plays the controller through `controller`.
-    public class Animator : Behaviour
+    // Keeps parameters; the host plays the controller through `controller`. The state is always
+    // "Idle", one second long, at its start.
+    public class Animator : Component
     {
         public Action<Animator, string> controller;
         [NonSerialized] public List<string> triggers = new List<string>();
-        public string state = "Idle";
-        public float stateLength = 1f;
-        public float normalizedTime;
         readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
         public void SetTrigger(string name)
@@ -149,33 +135,25 @@ namespace UnityEngine
         }
 
         public void ResetTrigger(string name) { m_Parameters[name] = false; }
-        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return Get(name, false); }
         public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-        public int GetInteger(string name) { return Get(name, 0); }
-        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
 
-        T Get<T>(string name, T fallback)
+        public int GetInteger(string name)
         {
             object value;
-            return m_Parameters.TryGetValue(name, out value) && value is T ? (T)value : fallback;
+            return m_Parameters.TryGetValue(name, out value) && value is int ? (int)value : 0;
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(state, stateLength, normalizedTime);
-        }
+        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo("Idle", 1f, 0f); }
     }
 
     // No sound output; isPlaying lasts for the clip's length in game time (or forever when looping).
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         [NonSerialized] public int playCount;
         double m_PlayedAt;
         bool m_Playing;

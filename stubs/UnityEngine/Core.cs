@@ -9,19 +9,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
         public static float time { get { return (float)Engine.s_Time; } }
-        public static int frameCount { get { return Engine.s_Frame; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
     }
 
     public static class Application
@@ -38,13 +33,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Menu = 319
+        Escape = 27
     }
 
     public static class Input
@@ -55,27 +44,16 @@ namespace UnityEngine
 
     public enum TouchScreenKeyboardType
     {
-        Default = 0,
-        ASCIICapable = 1,
-        NumbersAndPunctuation = 2,
-        URL = 3,
-        NumberPad = 4,
-        PhonePad = 5,
-        NamePhonePad = 6,
-        EmailAddress = 7
+        Default = 0
     }
 
     public class TouchScreenKeyboard
     {
-        public string text;
-        public bool active = true;
-        public bool done;
-
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.Default,
-            bool autocorrection = true, bool multiline = false, bool secure = false)
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline,
+            bool secure)
         {
             Console.Out.WriteLine("TouchScreenKeyboard.Open: a " + keyboardType + " keyboard would open (text \"" + text + "\")");
-            return new TouchScreenKeyboard { text = text };
+            return new TouchScreenKeyboard();
         }
     }
 
@@ -92,56 +70,32 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public readonly float height;
-        public SpaceAttribute() : this(8f) { }
-        public SpaceAttribute(float height) { this.height = height; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class MultilineAttribute : Attribute
     {
-        public readonly int lines;
-        public MultilineAttribute() : this(3) { }
-        public MultilineAttribute(int lines) { this.lines = lines; }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
-    // AddComponent adds the required components first.
+    // AddComponent adds the required component first.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type m_Type0, m_Type1, m_Type2;
+        internal readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-            : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     // Runtime listeners only; Instantiate gives a copy an empty event, as Unity does for them.
     [Serializable]
@@ -149,8 +103,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke()
         {
@@ -158,35 +110,13 @@ namespace UnityEngine.Events
                 call();
         }
     }
-
-    [Serializable]
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in m_Listeners.ToArray())
-                call(arg0);
-        }
-    }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get { return "Main"; } }
-        public int buildIndex { get { return 0; } }
-        public bool isLoaded { get { return Engine.IsLoaded; } }
-    }
-
+    // Nothing of it is called; the game only has `using UnityEngine.SceneManagement;`.
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene(); }
     }
 }
 

@@ -24,14 +24,14 @@ namespace UnityEngine
         static string s_PlayerPrefsFile;
 
         // Game seconds per Step; Time.deltaTime.
-        public static float FrameTime { get; set; } = 0.05f;
+        internal const float FrameTime = 0.05f;
 
         // When true, exceptions from game callbacks are rethrown instead of logged.
         public static bool ThrowOnError { get; set; }
 
         // Set by Application.Quit.
-        public static bool QuitRequested { get; set; }
-        public static bool IsLoaded { get { return s_Loaded; } }
+        public static bool QuitRequested { get; internal set; }
+        internal static bool IsLoaded { get { return s_Loaded; } }
 
         public static string PlayerPrefsFile
         {
@@ -165,7 +165,7 @@ namespace UnityEngine
             {
                 Step();
             }
-            while (s_Time < end - Epsilon && FrameTime > 0f);
+            while (s_Time < end - Epsilon);
         }
 
         public static void Pause(bool paused)
@@ -195,7 +195,7 @@ namespace UnityEngine
 
         static bool Running(Component c)
         {
-            return !c.m_Destroyed && c.m_Enabled && c.m_GameObject.activeInHierarchy && !c.m_GameObject.IsAsset;
+            return !c.m_Destroyed && c.m_GameObject.activeInHierarchy && !c.m_GameObject.IsAsset;
         }
 
         static Component Bind(Component c)
@@ -227,8 +227,8 @@ namespace UnityEngine
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found))
                 return found;
-            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
-                && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(Component)
+                && t != typeof(Object); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(AnyInstance))
                 {
@@ -253,7 +253,7 @@ namespace UnityEngine
             {
                 IEnumerator routine = m.Invoke(c, null) as IEnumerator;
                 if (routine != null && c is MonoBehaviour)
-                    StartCoroutine((MonoBehaviour)c, routine, null);
+                    StartCoroutine((MonoBehaviour)c, routine);
             });
         }
 
@@ -281,7 +281,7 @@ namespace UnityEngine
             Debug.LogError(e.GetType().Name + ": " + e.Message + (first.Length > 0 ? "\n  " + first : ""));
         }
 
-        // Awake once, then OnEnable when enabled; only while the scene runs and the object is active.
+        // Awake once, then OnEnable; only while the scene runs and the object is active.
         internal static void Wake(Component c)
         {
             GameObject go = c.m_GameObject;
@@ -293,7 +293,7 @@ namespace UnityEngine
                 c.m_AwakeFrame = s_Frame;
                 Call(c, "Awake");
             }
-            if (!c.m_Destroyed && c.m_Enabled && !c.m_EnableCalled && go.activeInHierarchy)
+            if (!c.m_Destroyed && !c.m_EnableCalled && go.activeInHierarchy)
             {
                 c.m_EnableCalled = true;
                 Call(c, "OnEnable");
@@ -307,17 +307,6 @@ namespace UnityEngine
                 c.m_EnableCalled = false;
                 Call(c, "OnDisable");
             }
-        }
-
-        internal static void SetEnabled(Behaviour b, bool value)
-        {
-            if (b.m_Enabled == value)
-                return;
-            b.m_Enabled = value;
-            if (value)
-                Wake(b);
-            else
-                Disable(b);
         }
 
         // Called after activeSelf or the parent changed: runs the activation or deactivation messages.
@@ -347,7 +336,7 @@ namespace UnityEngine
             {
                 Disable(c);
                 if (c is MonoBehaviour)
-                    StopCoroutines((MonoBehaviour)c, co => true);
+                    StopCoroutines((MonoBehaviour)c);
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
@@ -415,20 +404,20 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                StopCoroutines(mb, co => true);
+                StopCoroutines(mb);
                 CancelInvokes(mb, null);
             }
         }
 
         // Calls the named method (public or private) on every script of the object.
-        internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue)
+        internal static void SendMessage(GameObject go, string methodName, object value)
         {
             bool received = false;
             foreach (Component c in go.m_Components.ToArray())
             {
                 if (!(c is MonoBehaviour) || c.m_Destroyed)
                     continue;
-                MethodInfo m = hasValue ? FindMethod(c.GetType(), methodName, 1) : null;
+                MethodInfo m = FindMethod(c.GetType(), methodName, 1);
                 if (m != null && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
                     m = null;
                 m = m ?? FindMethod(c.GetType(), methodName, 0);

@@ -7,22 +7,17 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     // Waits in game time (Time.time).
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         internal Coroutine m_Nested;    // a yielded IEnumerator, run as part of this one
         internal Coroutine m_WaitFor;
@@ -31,34 +26,24 @@ namespace UnityEngine
         internal Coroutine() { }
     }
 
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName, object value)
+        // A method with one parameter gets null.
+        public Coroutine StartCoroutine(string methodName)
         {
-            int count = value != null ? 1 : 0;
-            MethodInfo m = Engine.FindMethod(GetType(), methodName, count) ?? Engine.FindMethod(GetType(), methodName, 1 - count);
+            MethodInfo m = Engine.FindMethod(GetType(), methodName, 0) ?? Engine.FindMethod(GetType(), methodName, 1);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such IEnumerator method on " + GetType().Name);
                 return null;
             }
             IEnumerator routine = null;
-            Engine.Guard(() => routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
-            return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
+            Engine.Guard(() => routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { null } : null));
+            return routine == null ? null : Engine.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.m_Owner, this))
-                Engine.StopCoroutine(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => ReferenceEquals(c.m_Routine, routine)); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -68,8 +53,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
     }
 
     public static partial class Engine
@@ -90,7 +73,7 @@ namespace UnityEngine
         static long s_InvokeSeq;
         static int s_InvokePass;
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
                 return null;
@@ -99,7 +82,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Coroutines.Add(co);
             Advance(co);
             return co;
@@ -164,17 +147,18 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        internal static void StopCoroutine(Coroutine co)
+        static void StopCoroutine(Coroutine co)
         {
             for (; co != null && !co.m_Done; co = co.m_Nested)
                 co.m_Done = true;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        // Every coroutine of the owner.
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
-                if (ReferenceEquals(co.m_Owner, owner) && match(co))
+                if (ReferenceEquals(co.m_Owner, owner))
                     StopCoroutine(co);
             }
         }
@@ -197,11 +181,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour target, string methodName)
         {
             s_Invokes.RemoveAll(e => ReferenceEquals(e.target, target) && (methodName == null || e.method == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-        {
-            return s_Invokes.Exists(e => ReferenceEquals(e.target, target) && (methodName == null || e.method == methodName));
         }
 
         // Due invokes in due-time order; each fires at most once per pass.

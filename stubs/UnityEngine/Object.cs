@@ -1,7 +1,6 @@
-// Stand-in for Unity's object model (Object, GameObject, Component, Behaviour, Transform): a plain
+// Stand-in for Unity's object model (Object, GameObject, Component, Transform): a plain
 // engine that lets the game's scripts run on Mono. No rendering, physics or sound output.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -40,7 +39,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public override bool Equals(object other)
         {
@@ -60,11 +58,6 @@ namespace UnityEngine
             return Cloner.Clone(original, null, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Cloner.Clone(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return Cloner.Clone(original, parent, worldPositionStays, false, Vector3.zero, Quaternion.identity);
@@ -73,11 +66,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Cloner.Clone(original, null, false, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return Cloner.Clone(original, parent, false, true, position, rotation);
         }
 
         // The first component of type T on an active scene object, in creation order.
@@ -105,7 +93,6 @@ namespace UnityEngine
         internal readonly RectTransform m_Transform;
         internal bool m_ActiveSelf = true;
         internal bool m_Prefab;
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -172,11 +159,8 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && (object)GetComponent(t) == null)
-                        AddComponent(t);
-                }
+                if (req.m_Type0 != null && (object)GetComponent(req.m_Type0) == null)
+                    AddComponent(req.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
@@ -205,21 +189,22 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        // Active objects only.
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> result = new List<T>();
-            if (includeInactive || activeInHierarchy)
-                Collect(this, includeInactive, result);
+            if (activeInHierarchy)
+                Collect(this, result);
             return result.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> result)
+        static void Collect<T>(GameObject go, List<T> result)
         {
             foreach (Component c in go.m_Components)
             {
@@ -228,19 +213,15 @@ namespace UnityEngine
             }
             foreach (Transform child in go.m_Transform.m_Children)
             {
-                if (includeInactive || child.m_GameObject.m_ActiveSelf)
-                    Collect(child.m_GameObject, includeInactive, result);
+                if (child.m_GameObject.m_ActiveSelf)
+                    Collect(child.m_GameObject, result);
             }
         }
-
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
     }
 
     public class Component : Object
     {
         internal GameObject m_GameObject;
-        internal bool m_Enabled = true;
         internal bool m_Awoken;
         internal bool m_Started;
         internal bool m_EnableCalled;
@@ -250,34 +231,23 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.m_Transform; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-    }
-
-    public class Behaviour : Component
-    {
-        public bool enabled { get { return m_Enabled; } set { Engine.SetEnabled(this, value); } }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
+        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
     }
 
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 
     // Positions add up through the parents; parent rotation and scale do not move children.
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_LocalPosition;
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Vector3 m_LocalScale = Vector3.one;
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
-        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 
         public Vector3 position
         {
@@ -285,27 +255,15 @@ namespace UnityEngine
             set { m_LocalPosition = (object)m_Parent == null ? value : value - m_Parent.position; }
         }
 
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
-
         public Quaternion rotation
         {
             get { return (object)m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
             set { m_LocalRotation = (object)m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
         public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -339,15 +297,10 @@ namespace UnityEngine
                 p.m_Children.Add(this);
         }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+        public void Rotate(Vector3 eulers) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers); }
 
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
-            else
-                rotation = Quaternion.Euler(eulers) * rotation;
-        }
+        // Space.Self is the only space there is.
+        public void Rotate(Vector3 eulers, Space relativeTo) { Rotate(eulers); }
     }
 
     // Every GameObject's transform is a RectTransform, so UI code finds one on any object.

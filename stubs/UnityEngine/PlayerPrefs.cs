@@ -51,7 +51,6 @@ namespace UnityEngine
         }
 
         static void Set(string key, string type, string value) { Values[key] = new KeyValuePair<string, string>(type, value); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
 
         public static int GetInt(string key, int defaultValue)
         {
@@ -61,7 +60,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, IntType, value.ToString(CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
 
         public static float GetFloat(string key, float defaultValue)
         {
@@ -71,11 +69,8 @@ namespace UnityEngine
         }
 
         public static void SetFloat(string key, float value) { Set(key, FloatType, value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, StringType) ?? defaultValue; }
         public static void SetString(string key, string value) { Set(key, StringType, value ?? ""); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()

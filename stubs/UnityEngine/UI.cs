@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI) and event system (UnityEngine.EventSystems): a plain engine
 // that lets the game's scripts run on Mono. No rendering, physics or sound output; the widgets keep
-// their values and fire their events when the host changes them.
+// their values, and the host fires a button's onClick itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -16,9 +16,7 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
-        [SerializeField] Font m_Font;
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get { return m_Font; } set { m_Font = value; } }
     }
 
     public class Image : Graphic
@@ -26,16 +24,10 @@ namespace UnityEngine.UI
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = value < 0f ? 0f : value > 1f ? 1f : value; } }
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        [SerializeField] bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-    }
-
-    public class Button : Selectable
+    public class Button : MonoBehaviour
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -43,80 +35,42 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        [SerializeField] bool m_Interactable = true;
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         [SerializeField] bool m_IsOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-
-        // Fires onValueChanged when the value changes.
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value)
-                    return;
-                m_IsOn = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public bool isOn { get { return m_IsOn; } set { m_IsOn = value; } }
     }
 
-    public class Slider : Selectable
+    // The range is 0 to 1.
+    public class Slider : MonoBehaviour
     {
-        [SerializeField] float m_MinValue;
-        [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value;
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
+        public float value { get { return m_Value; } set { m_Value = value < 0f ? 0f : value > 1f ? 1f : value; } }
     }
 
-    public class Dropdown : Selectable
+    public class Dropdown : MonoBehaviour
     {
         [Serializable]
         public class OptionData
         {
             [SerializeField] string m_Text;
-            [SerializeField] Sprite m_Image;
-            public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(Sprite image) { m_Image = image; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
-            public string text { get { return m_Text; } set { m_Text = value; } }
-            public Sprite image { get { return m_Image; } set { m_Image = value; } }
-        }
-
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
-        {
         }
 
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] int m_Value;
-        public DropdownEvent onValueChanged = new DropdownEvent();
-        public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
+        public List<OptionData> options { get { return m_Options; } }
 
-        // Clamped to the options (when there are any); fires onValueChanged when it changes.
+        // Clamped to the options (when there are any).
         public int value
         {
             get { return m_Value; }
-            set
-            {
-                int v = m_Options.Count > 0 ? Mathf.Clamp(value, 0, m_Options.Count - 1) : Math.Max(value, 0);
-                if (v == m_Value)
-                    return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set { m_Value = m_Options.Count > 0 ? Math.Min(Math.Max(value, 0), m_Options.Count - 1) : Math.Max(value, 0); }
         }
     }
 }
@@ -125,7 +79,7 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; }
     }
 
     public class BaseEventData

@@ -914,11 +914,11 @@ public static class Scene
         tutorial.welcomeDisscusionString = DailyRewardsWords;
         tutorial.autoCollectHelpHeaderString = AutoCollectName;
         tutorial.autoCollectHelpDisscusionString = AutoCollectName;
-        tutorial.playerPanelButton = Find(canvas, "PlayerPanelButton");
-        tutorial.businessPanelButton = Find(canvas, "BusinessPanelButton");
-        tutorial.playerUpgradeButton = Find(canvas, "UpgradePlayer");
-        tutorial.busniessUpgradeButton = Find(canvas, "BuildingList");
-        tutorial.prestigeButton = Find(canvas, "PrestigeButton");
+        tutorial.playerPanelButton = Program.Find("PlayerPanelButton");
+        tutorial.businessPanelButton = Program.Find("BusinessPanelButton");
+        tutorial.playerUpgradeButton = Program.Find("UpgradePlayer");
+        tutorial.busniessUpgradeButton = Program.Find("BuildingList");
+        tutorial.prestigeButton = Program.Find("PrestigeButton");
 
         // Card shop, its confirm panel and the two card panels.
         GameObject cardsPanel = pm.panels[2];
@@ -991,22 +991,5 @@ public static class Scene
         info.asghar = Make(prefix + "CardAsghar", panel, false);
         info.idleCards = new List<IdleCard>();
         return info;
-    }
-
-    static GameObject Find(GameObject root, string name)
-    {
-        if (root.name == name)
-        {
-            return root;
-        }
-        for (int i = 0; i < root.transform.childCount; i++)
-        {
-            GameObject found = Find(root.transform.GetChild(i).gameObject, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
     }
 }

@@ -116,11 +116,21 @@ public class BoostTests : IDisposable
         Assert.Equal(16, game.buildings[3].period, 6);
     }
 
-    [Fact]
-    public void APrestigeDuringAnEffectLeavesTheDefaultsOnceTheSkillIsUnlockedAgain()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void APrestigeDuringAnEffectLeavesTheDefaultsOnceTheSkillIsUnlockedAgain(bool byRocketBoy)
     {
         GameManager game = Unlock(Play.Start());
-        Play.Click("BusinessSuperCharged");
+        if (byRocketBoy)
+        {
+            NextRoll(2);
+            game.RocketBoyClicked();
+        }
+        else
+        {
+            Play.Click("BusinessSuperCharged");
+        }
         Play.Click("CashStackChance");
         game.MaxNetWorth = 2e13;
         Play.Click("PlayerPanelButton");
@@ -132,6 +142,7 @@ public class BoostTests : IDisposable
         Assert.Equal(2, game.buildings[0].period);
 
         Unlock(game);
+        Play.Wait(15);
         Assert.Equal(2, game.buildings[0].period);
         Assert.Equal(5, game.player.cashStackChance);
         Assert.Same(game.backGround.GetComponent<BackGround>().cashStackPrefab, game.backGround.GetComponent<BackGround>().currentCashStack);
@@ -163,6 +174,9 @@ public class BoostTests : IDisposable
 
         Play.Click("OptionsButton");
         Play.Click("RocketBoyOption");
+        game = Play.Restart();
+        boy = game.rocketBoy.GetComponent<RocketBoy>();
+        Play.Click("OptionsButton");
         Assert.Equal("ﺩﺎﯿﻧ ﮓﻨﺷﻮﻫ", Play.Text("RocketBoyOptionText"));
         game.rocketBoyTimer = 1;
         Play.Wait(2);
@@ -264,7 +278,7 @@ public class BoostTests : IDisposable
         Play.Click("AcceptSecondOffer");
         Assert.Equal("+ " + game.TextNumber(1200), Play.Text("RocketBoyRewardAmount"));
         Play.Click("CollectSecondReward");
-        Assert.Equal(86400, game.totalMoney);
+        Assert.Equal(1200, game.totalMoney);
         Assert.False(Play.Shown("RocketBoySecondReward"));
         // An accepted offer is gone; its accept button would pay again.
         Assert.Equal(new[] { false, false }, new[] { Play.Shown("RocketBoyOffer"), Play.Shown("RocketBoySecondOffer") });

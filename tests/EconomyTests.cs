@@ -356,6 +356,10 @@ public class EconomyTests : IDisposable
         double next = 140 * Math.Pow(1.08f, 4) * 0.5 * 0.9f;
         Assert.Equal(next, b.getUpgradeCost(), 6);
         Assert.Equal(next * (1 + 1.08f + 1.08f * 1.08f), b.GetUpgradeCost(3), 4);
+        game.totalMoney = b.GetUpgradeCost(3) + 0.001;
+        Play.Do("pick BuildingDropdown 3");
+        Assert.Equal(3, game.FastBuyValue(b)[0]);
+        Assert.Equal(b.GetUpgradeCost(3), game.FastBuyValue(b)[1], 4);
 
         b.profitMult = 2;
         b.globalProfitMult = 3;

@@ -141,6 +141,7 @@ public class ProgressTests : IDisposable
         game.player.level = 30;
         game.skills[0].level = 1;
         game.BuyAbilityButtonPressed(game.abilities[0]);
+        game.player.profitMultiplier = 2; // as the "2 x tap" unlockable leaves it
         int cards = game.techCardPanelManager.getNumberCards();
         double income = game.buildings[0].baseIncome;
 
@@ -157,6 +158,7 @@ public class ProgressTests : IDisposable
         Assert.Equal(0, game.totalMoney);
         Assert.Equal(0, game.buildings[0].level);
         Assert.Equal(1, game.player.level);
+        Assert.Equal(1, game.player.profitMultiplier);
         Assert.Equal(0, game.skills[0].level);
         Assert.Equal(game.abilitiesSource.Count, game.abilities.Count);
         Assert.Equal(cards + 1, game.techCardPanelManager.getNumberCards());
@@ -215,6 +217,7 @@ public class ProgressTests : IDisposable
         game.buildings[0].level = 3;
         game.buildings[0].baseIncome = 50;
         game.player.baseIncome = 7;
+        game.prestigeCount = 2;
         Assert.False(Play.Shown("Rank"));
 
         game.AddValueTotalMoney(2e45);
@@ -227,11 +230,15 @@ public class ProgressTests : IDisposable
         Assert.Equal(0, game.totalMoney);
         Assert.Equal(0, game.MaxNetWorth);
         Assert.Equal(0, game.lastPrestigeWorth);
+        Assert.Equal(0, game.prestigeCount);
         Assert.Equal(0, game.buildings[0].level);
         Assert.Equal(2, game.buildings[0].baseIncome);
         Assert.Equal(1, game.player.baseIncome);
         Play.Click("CloseRankUp");
         Assert.False(Play.Shown("RankUp"));
+        game = Play.Restart();
+        Assert.Equal(1, game.rank);
+        Assert.True(Play.Shown("Rank"));
 
         game.rank = 4;
         game.AddValueTotalMoney(2e45);

@@ -29,15 +29,16 @@ public class SaveTests : IDisposable
         game.buildings[0].timer = 1;
         game.buildings[1].level = 1;
         game.buildings[1].timer = 1;
+        game.cardsSource[0].level = 1; // doubles the Restaurant's profit
         game.totalMoney = 0;
         Engine.Quit();
         PlayerPrefs.SetString("exitTime", DateTime.Now.AddHours(-1).ToBinary().ToString());
         PlayerPrefs.Save();
 
         game = Play.Start();
-        Assert.Equal(1800 * 2, game.totalMoney);
+        Assert.Equal(1800 * 4, game.totalMoney);
         Assert.True(Play.Shown("IdleIncome"));
-        Assert.Equal(game.TextNumber(3600), Play.Text("IdleIncomeAmount"));
+        Assert.Equal(game.TextNumber(7200), Play.Text("IdleIncomeAmount"));
         Assert.Equal(0, game.buildings[1].timer);
         Assert.True(Play.Shown("Collect1"));
         Play.Wait(5);
@@ -140,6 +141,7 @@ public class SaveTests : IDisposable
         Assert.Equal(500, game.totalMoney);
         Play.Click("OptionsButton");
         Play.Click("Reset");
+        Play.Do("pause");
         game = Play.Restart();
         Assert.Equal(0, game.totalMoney);
         Assert.Equal(game.tutorial.welcomeHeaderString, Play.Text("TutorialHeader"));

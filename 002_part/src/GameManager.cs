@@ -309,6 +309,16 @@ public class GameManager : MonoBehaviour
         return "rbFlag";
     }
 
+    private string getRank()
+    {
+        return "rank";
+    }
+
+    private string getRocketBoyEnable()
+    {
+        return "rocketBoyEnable";
+    }
+
     private string getCurrentCloth()
     {
         return "currentCloth";
@@ -352,13 +362,15 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Load must run first, because the offline calculation uses the loaded exitTime, timers and
-    /// building state, and BuildScene uses the loaded ReachedLevel values.
+    /// building state, and BuildScene uses the loaded ReachedLevel values. The cards are applied
+    /// before the offline calculation, so idle income counts them.
     /// </summary>
     void Awake()
     {
         _instance = this;
 
         Load();
+        UseCards();
 
         Application.targetFrameRate = 60;
         // enterTime minus the exitTime saved last session gives the time away. exitTime is
@@ -394,19 +406,18 @@ public class GameManager : MonoBehaviour
 
 
     /// <summary>
-    /// Runs after every Awake, so the loaded state is in place before the lists are drawn and the
-    /// cards are applied. The repeating invokes go through method names, so renaming those methods
-    /// breaks them silently.
+    /// Runs after every Awake, so the loaded state is in place before the lists are drawn. The
+    /// repeating invokes go through method names, so renaming those methods breaks them silently.
     /// </summary>
     private void Start()
     {
         ChangeCloth(clothes[currentCloth]);
+        panelManager.RocketBoyEnableText();
         shopAbilitiesList.RefreshDisplay();
         shopBuildingList.RefreshDisplay();
         shopCardList.RefreshDisplay();
         shopCardList2.RefreshDisplay();
         refreshAbiltyList();
-        UseCards();
         SetAchievments();
         UpdateNextForceAdTime();
         InvokeRepeating("CheckToShowForceAd", 0f, 35f);
@@ -858,7 +869,7 @@ public class GameManager : MonoBehaviour
                 val[0] = 100;
                 val[1] = 2;
                 return val;
-            // Max option: adds the next level's price, baseCost × mult^level, while the running
+            // Max option: adds the next level's price, as getUpgradeCost gives it, while the running
             // total stays below current money. val[1] is the running total before the last
             // addition.
             case 3:
@@ -875,7 +886,7 @@ public class GameManager : MonoBehaviour
                         // loop there.
                         if (upCost < totalMoney)
                         {
-                            lastValue = building.baseCost * HelpPowBigIntegerDouble(building.mult, lvl);
+                            lastValue = building.baseCost * HelpPowBigIntegerDouble(building.mult, lvl) * building.upgradeCostReduce * building.reduceCostCard;
                             lvl++;
                             lastTMC = upCost;
                             upCost += lastValue;
@@ -1768,6 +1779,7 @@ public class GameManager : MonoBehaviour
             }
 
             player.level = 1;
+            player.profitMultiplier = 1;
             player.cashStackChance = 5;
             reachedSynergy = 0;
             handOfMidas = 1;
@@ -1779,6 +1791,7 @@ public class GameManager : MonoBehaviour
                 skills[i].timer = 0;
                 skills[i].executionTimer = 0;
             }
+            rocketBoySkill.GetComponent<Skill>().executionTimer = 0;
 
             for (int i = abilities.Count - 1; i >= 0; i--)
             {
@@ -2092,6 +2105,7 @@ public class GameManager : MonoBehaviour
         MaxNetWorth = 0;
         lastPrestigeBonus = 0;
         lastPrestigeWorth = 0;
+        prestigeCount = 0;
         rank++;
 
         if (rank > 4)
@@ -2109,13 +2123,16 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// On mobile, pausing may be the last chance to save before the process is killed, so the save
-    /// is flushed to disk here.
+    /// is flushed to disk here. After a reset, as on quit, only the wipe is flushed.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
         if (pauseStatus)
         {
-            Save();
+            if (!reset)
+            {
+                Save();
+            }
 
             PlayerPrefs.Save();
         }
@@ -2374,6 +2391,9 @@ public class GameManager : MonoBehaviour
             PlayerPrefs.SetInt(getRbFlag(), 0);
         }
 
+        PlayerPrefs.SetInt(getRank(), rank);
+        PlayerPrefs.SetInt(getRocketBoyEnable(), rocketBoyEnable ? 1 : 0);
+
         PlayerPrefs.Save();
     }
 
@@ -2472,6 +2492,9 @@ public class GameManager : MonoBehaviour
         {
             rbFlag = true;
         }
+
+        rank = PlayerPrefs.GetInt(getRank(), 0);
+        rocketBoyEnable = PlayerPrefs.GetInt(getRocketBoyEnable(), 1) == 1;
 
         for (int i = 0; i < abilitiesSource.Count; i++)
         {

@@ -858,8 +858,8 @@ public class PanelManager : MonoBehaviour
         else
         {
 
-            // The second reward grants the profit of 86400 seconds, one full day of income.
-            GameManager.Instance.AddValueTotalMoney(GameManager.Instance.GetBusinessProfit(86400));
+            // The second reward grants the 1200 seconds of business profit that its panels show.
+            GameManager.Instance.AddValueTotalMoney(GameManager.Instance.GetBusinessProfit(1200));
             CloseRocketBoySecondAcceptPanel();
         }
 

@@ -884,7 +884,7 @@ public static class Scene
         day.planetMarkerStart = Make("PlanetStart", sky).transform;
         day.planetMarkerStart.rotation = Quaternion.Euler(0, 0, 22);
         day.planetMarkerEnd = Make("PlanetEnd", sky).transform;
-        day.planetMarkerEnd.rotation = Quaternion.Euler(0, 0, -66);
+        day.planetMarkerEnd.rotation = Quaternion.Euler(0, 0, -22);
     }
 
     // Sky colours over the 24 hours that Day counts from 06:00: day, evening, night, morning.
@@ -920,24 +920,27 @@ public static class Scene
         tutorial.busniessUpgradeButton = Program.Find("BuildingList");
         tutorial.prestigeButton = Program.Find("PrestigeButton");
 
-        // Card shop, its confirm panel and the two card panels.
+        // Card shop, its confirm panel and the two card panels. The shop runs the daily offers on
+        // an object that is always active; its view is in the Cards panel, and pressing the view
+        // hides the shop's badge.
         GameObject cardsPanel = pm.panels[2];
-        CardShop shop = Make("CardShop", cardsPanel).AddComponent<CardShop>();
+        CardShop shop = Make("CardShopManager", canvas).AddComponent<CardShop>();
         gm.cardShop = shop;
         shop.goldCardChance = 15;
-        shop.buyNormalCardButton1 = MakeButton("BuyCard1", shop.gameObject, null);
-        shop.buyNormalCardButton2 = MakeButton("BuyCard2", shop.gameObject, null);
-        shop.buyGoldenCardButton = MakeButton("BuyGoldenCard", shop.gameObject, null);
-        shop.buyNormalCardImgButton1 = MakeButton("Card1Info", shop.gameObject, null);
-        shop.buyNormalCardImgButton2 = MakeButton("Card2Info", shop.gameObject, null);
-        shop.buyGoldenCardImgButton = MakeButton("GoldenCardInfo", shop.gameObject, null);
+        GameObject view = MakeButton("CardShop", cardsPanel, () => shop.cardShopNotification.SetActive(false)).gameObject;
+        shop.buyNormalCardButton1 = MakeButton("BuyCard1", view, null);
+        shop.buyNormalCardButton2 = MakeButton("BuyCard2", view, null);
+        shop.buyGoldenCardButton = MakeButton("BuyGoldenCard", view, null);
+        shop.buyNormalCardImgButton1 = MakeButton("Card1Info", view, null);
+        shop.buyNormalCardImgButton2 = MakeButton("Card2Info", view, null);
+        shop.buyGoldenCardImgButton = MakeButton("GoldenCardInfo", view, null);
         shop.buyNormalCardImage1 = shop.buyNormalCardImgButton1.GetComponent<Image>();
         shop.buyNormalCardImage2 = shop.buyNormalCardImgButton2.GetComponent<Image>();
         shop.buyGoldenCardImage = shop.buyGoldenCardImgButton.GetComponent<Image>();
-        MakeButton("BuyCardPack", shop.gameObject, () => shop.buyCardBooster(250));
-        shop.timeText = MakeText("CardShopTime", shop.gameObject);
+        MakeButton("BuyCardPack", view, () => shop.buyCardBooster(250));
+        shop.timeText = MakeText("CardShopTime", view);
         shop.cardNotification = Make("CardBadge", canvas, false);
-        shop.cardShopNotification = Make("CardShopBadge", cardsPanel, false);
+        shop.cardShopNotification = Make("CardShopBadge", view, false);
 
         GameObject accept = Make("AcceptCard", canvas, false);
         shop.acceptPanel = accept;

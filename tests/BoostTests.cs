@@ -228,6 +228,18 @@ public class BoostTests : IDisposable
         Assert.Equal(1, game.handOfMidas);
     }
 
+    [Fact]
+    public void InANewGameTheRocketBoysSpeedRewardStillActs()
+    {
+        GameManager game = Play.Start();
+        game.buildings[0].level = 1;
+        NextRoll(2);
+        game.RocketBoyClicked();
+        Assert.Equal(1, game.buildings[0].period);
+        Play.Wait(16);
+        Assert.Equal(2, game.buildings[0].period);
+    }
+
     [Theory]
     [InlineData(7, true, true, null)]
     [InlineData(6, true, true, "RocketBoyOffer")]

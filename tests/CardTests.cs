@@ -40,6 +40,8 @@ public class CardTests : IDisposable
         Assert.Equal(80, game.diamonds);
         Assert.Equal(1, card.level);
         Assert.Equal(2, game.buildings[3].profitMultCard);
+        Play.Wait(0.5f);
+        Assert.Equal("1 : ﺢﻄﺳ", Play.Text("AllCardsContent/3/Level"));
         Assert.True(Play.Shown("NewCardPanel"));
         Assert.Equal(card.name, Play.Text("NewCardName"));
         Assert.Equal("1", Play.Text("NewCardLevel"));
@@ -123,21 +125,29 @@ public class CardTests : IDisposable
     public void TheCardShopRerollsItsOffersOnANewDayOnlyAndKeepsThemOverARestart()
     {
         GameManager game = Play.Start();
-        Play.Click("CardsPanelButton");
         Card golden = game.cardsSource[12];
         game.cardShop.cardHelper1 = golden; // marks the offer
         game.cardShopTime = DateTime.Today;
         game.cardShop.cardShopNotification.SetActive(false);
+        game.cardShop.cardNotification.SetActive(false);
         Play.Wait(0.1f);
         Assert.Same(golden, game.cardShop.cardHelper1);
-        Assert.False(Play.Shown("CardShopBadge"));
+        Assert.False(Play.Shown("CardBadge"));
         Assert.EndsWith(" : ىﺪﻌﺑ ﺩﺎﻬﻨﺸﯿﭘ ﻥﺎﻣﺯ", Play.Text("CardShopTime"));
 
+        // The shop runs with its panel closed; its badge holds the main one until it is pressed.
         game.cardShopTime = DateTime.Now.AddDays(-1);
         Play.Wait(0.1f);
         CardShop shop = game.cardShop;
         Assert.Equal(DateTime.Today, game.cardShopTime.Date);
-        Assert.True(Play.Shown("CardShopBadge"));
+        Assert.True(Play.Shown("CardBadge"));
+        Play.Click("CardsPanelButton");
+        Assert.True(Play.Shown("CardBadge"));
+        Play.Click("CardShop");
+        Assert.False(Play.Shown("CardShopBadge"));
+        Play.Click("CardsPanelButton");
+        Play.Click("CardsPanelButton");
+        Assert.False(Play.Shown("CardBadge"));
         Assert.NotEqual(CardType.Golden, shop.cardHelper1.cardType);
         Assert.NotEqual(CardType.Golden, shop.cardHelper2.cardType);
         Assert.NotSame(shop.cardHelper1, shop.cardHelper2);

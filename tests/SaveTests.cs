@@ -225,6 +225,12 @@ public class SaveTests : IDisposable
         Engine.Step();
         Assert.Equal(day.dayColors[0].color.b, day.dayImg.color.b, 3);
         Assert.True(Play.Shown("Sun"));
+
+        // Past the end marker, 44 degrees on from the start, the disc goes back to the start.
+        RectTransform disc = day.planet.GetComponent<RectTransform>();
+        disc.rotation = Quaternion.Euler(0, 0, -23);
+        Engine.Step();
+        Assert.Equal(day.planetMarkerStart.rotation.z, disc.rotation.z, 3);
     }
 
     [Fact]

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Row of one card in the card lists; its button opens the card's info.
+/// Row of one card in the card lists; its button opens the card's info. Like BuildingButton it
+/// redraws itself every half second, so the level follows card gains.
 /// </summary>
 public class CardButton : MonoBehaviour
 {
@@ -16,6 +17,12 @@ public class CardButton : MonoBehaviour
     void Start()
     {
         button.onClick.AddListener(OpenCardInfo);
+        InvokeRepeating("Main", 0, 0.5f);
+    }
+
+    void Main()
+    {
+        Setup(card);
     }
 
     public void Setup(Card currentCard)

@@ -104,7 +104,7 @@ public class Skill : MonoBehaviour
     /// <summary>
     /// The strength at a level: seconds of business profit for QuickCash; for the others business
     /// speed, taps per second, cash-stack chance factor or tap profit factor. Level 0, which only
-    /// the rocket boy uses, gives the plain strength 1.
+    /// the rocket boy uses, acts as level 1.
     /// </summary>
     public int getNumber(int level)
     {
@@ -112,7 +112,7 @@ public class Skill : MonoBehaviour
         {
             return 60 * (level + 1);
         }
-        return level + 1;
+        return System.Math.Max(level, 1) + 1;
     }
 
     public void SkillButtonPressed()

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -350,6 +351,14 @@ public class BoostTests : IDisposable
         Assert.False(Pressable("CallFatCat"));
         Play.Wait(3);
         Assert.Equal(-2.5f, cat.transform.position.x);
+
+        // The come-back alarm is set once in the countdown's last seconds, and not with the option off.
+        cat.comeBackTimer = 3.5;
+        Play.Wait(3);
+        Play.Do("toggle FatCatAlarm");
+        cat.comeBackTimer = 3.5;
+        Play.Wait(3);
+        Assert.Equal(1, Regex.Matches(Play.Printed.ToString(), "SetAlarm\\(2, ").Count);
     }
 
     [Fact]

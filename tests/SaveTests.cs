@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -245,6 +246,14 @@ public class SaveTests : IDisposable
         Assert.NotEqual(start, camera.position);
         Play.Wait(0.5f);
         Assert.Equal(start, camera.position);
+        // Each shaken object goes back to its own place.
+        Shake shake = new GameObject("Shake").AddComponent<Shake>();
+        shake.shakeObj = new List<GameObject> { new GameObject("Near"), new GameObject("Far") };
+        shake.shakeObj[1].transform.position = new Vector3(1, 0, 0);
+        Engine.Step();
+        shake.ShakeScreen(0.15f, 0.5f);
+        Play.Wait(0.7f);
+        Assert.Equal(new[] { Vector3.zero, new Vector3(1, 0, 0) }, shake.shakeObj.Select(o => o.transform.position));
 
         BackGround background = game.backGround.GetComponent<BackGround>();
         background.starExplosionPrefab.GetComponent<ParticleSystem>().loop = true;

@@ -73,10 +73,10 @@ public class FatCat : MonoBehaviour {
         {
             comeBackTimer -= Time.deltaTime;
         }
-        if (comeBackTimer > 1 && comeBackTimer < 3)
+        // Set once, on the frame the countdown enters its last 1 to 3 seconds, and only when the
+        // player allows alarms.
+        if (enableAlarm.isOn && comeBackTimer > 1 && comeBackTimer < 3 && comeBackTimer + Time.deltaTime >= 3)
         {
-            // Fires on every frame while the countdown sits between 1 and 3 seconds, so the alarm
-            // request repeats across that two-second window rather than once.
             GameManager.Instance.myAndroidBridge.SetAlarm(2,comeBackAlarmTitle, comeBackAlarmDescription, 4*60*60);
         }
         if (comeBackTimer < 0)

@@ -10,7 +10,7 @@ public class Shake : MonoBehaviour
     /// </summary>
     float shakeAmount = 0;
     float reduceRatio;
-    Vector3 finalPos;
+    List<Vector3> finalPos = new List<Vector3>();
     List<Vector3> initPos = new List<Vector3>();
     float coef=1;
 
@@ -18,8 +18,8 @@ public class Shake : MonoBehaviour
     {
         for (int i = 0; i < shakeObj.Count; i++)
         {
-            // Only the last object's position is kept, and StopShake snaps every object there.
-            finalPos = shakeObj[i].transform.position;
+            // Each object's rest position, where StopShake puts it back.
+            finalPos.Add(shakeObj[i].transform.position);
         }
     }
 		    
@@ -63,7 +63,7 @@ public class Shake : MonoBehaviour
         CancelInvoke("DoShake"); //stop doing shakes
         for (int i = 0; i < shakeObj.Count; i++)
         {
-            shakeObj[i].transform.position = finalPos;
+            shakeObj[i].transform.position = finalPos[i];
         }
     }
 }

@@ -210,8 +210,8 @@ public class EconomyTests : IDisposable
         Assert.Equal(4, game.player.level);
         Assert.Equal(5, game.totalMoney);
         Assert.Contains("Not Enough Money", Play.Printed.ToString());
-        // Past the first level the estimate uses baseCost x mult^level, not the real curve.
-        Assert.Equal(13 + 10 * Math.Pow(1.07f, 5) + 10 * Math.Pow(1.07f, 6), game.player.GetUpgradeCostValue(3), 6);
+        // Each later level is priced on the tap upgrade's own curve: + 1 a level up to 11, then x mult.
+        Assert.Equal(13 + 14 + 15 + 16 + 17 + 18 + 19 + 20 + 20 * Math.Pow(1.07f, 1) + 20 * Math.Pow(1.07f, 2), game.player.GetUpgradeCostValue(10), 6);
     }
 
     [Theory]

@@ -51,8 +51,8 @@ public class AudioManager : MonoBehaviour
 
 
 
-        // Each Sound gets its own AudioSource so effects can overlap. Pitch is copied only here,
-        // so later changes to s.pitch do not reach the source.
+        // Each Sound gets its own AudioSource so effects can overlap. A random pitch is set on the
+        // source at each play.
         foreach (Sound s in sounds)
         {
             s.audioSource = gameObject.AddComponent<AudioSource>();
@@ -129,7 +129,7 @@ public class AudioManager : MonoBehaviour
                     {
                         if (s.randomPitch)
                         {
-                            s.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+                            s.audioSource.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
                         }
                         s.audioSource.Play();
 
@@ -149,7 +149,7 @@ public class AudioManager : MonoBehaviour
             {
                 if (s.randomPitch)
                 {
-                    s.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+                    s.audioSource.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
                 }
                 s.audioSource.Play();
             }
@@ -212,7 +212,7 @@ public class AudioManager : MonoBehaviour
                         {
                             if (s.randomPitch)
                             {
-                                s.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+                                s.audioSource.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
                             }
                             s.audioSource.Play();
 
@@ -231,7 +231,7 @@ public class AudioManager : MonoBehaviour
                 {
                     if (s.randomPitch)
                     {
-                        s.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+                        s.audioSource.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
                     }
                     s.audioSource.Play();
                 }

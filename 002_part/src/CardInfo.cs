@@ -26,6 +26,7 @@ public class CardInfo : MonoBehaviour
     public List<IdleCard> idleCards;
 
     public GameObject asghar;
+    bool closingNewCard;
 
     void Start()
     {
@@ -172,6 +173,12 @@ public class CardInfo : MonoBehaviour
 
     public void CloseNewCardPanel()
     {
+        // A second press during the closing animation would take the next card off the queue too.
+        if (closingNewCard)
+        {
+            return;
+        }
+        closingNewCard = true;
         newCardAnim.SetTrigger("closingNewCard");
         StartCoroutine(CloseNewCardPanelIEnumerator());
     }
@@ -184,6 +191,7 @@ public class CardInfo : MonoBehaviour
     {
         idleCards.RemoveAt(0);
         yield return new WaitForSeconds(0.5f);
+        closingNewCard = false;
         if (idleCards.Count == 0)
         {
             panel.SetActive(false);

@@ -83,8 +83,8 @@ public class DailyReward : MonoBehaviour
     }
 
     /// <summary>
-    /// diff is whole days since the last collection. Across a year boundary the day of year stands
-    /// in for it. currentState records which branch already ran for that gap, so the increment or
+    /// diff is whole days since the last collection, counted in calendar days across a year
+    /// boundary too. currentState records which branch already ran for that gap, so the increment or
     /// reset happens once rather than every call.
     /// </summary>
     public void Setup()
@@ -97,7 +97,7 @@ public class DailyReward : MonoBehaviour
         }
         else
         {
-            diff = DateTime.Now.DayOfYear;
+            diff = (DateTime.Now.Date - lastDayCollected.Date).Days;
         }
         remainingTime = 86400 - (int)DateTime.Now.TimeOfDay.TotalSeconds;
         if (diff < 1)

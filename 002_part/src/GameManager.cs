@@ -1865,8 +1865,7 @@ public class GameManager : MonoBehaviour
     public IEnumerator WaitYear()
     {
         yield return new WaitForSeconds(5);
-        // This is years elapsed times the current day of the year, not a count of calendar days.
-        daySinceInstall = (DateTime.Now.Year - firstenterTime.Year) * DateTime.Now.DayOfYear;
+        daySinceInstall = (DateTime.Now.Date - firstenterTime.Date).Days;
     }
 
     /// <summary>

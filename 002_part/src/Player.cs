@@ -334,12 +334,11 @@ public class Player : MonoBehaviour
 	{
 		double price = GetUpgradeCost();
 		double upgradeAmounts = price;
-		// The first level uses GetUpgradeCost; the rest use baseCost x mult^i with the absolute
-		// level, not the piecewise curve, so the total is an estimate. For levels = 1 the loop
-		// does not run.
+		// The first level uses GetUpgradeCost; the rest follow the same piecewise curve at each
+		// later level. For levels = 1 the loop does not run.
 		for (int i = level + 1; i < level + levels; i++)
 		{
-			price = baseCost * GameManager.Instance.HelpPowBigIntegerDouble(mult, i);
+			price = i <= 11 ? baseCost + i - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, i - 11);
 			upgradeAmounts += price;
 		}
 		return upgradeAmounts;
@@ -371,7 +370,7 @@ public class Player : MonoBehaviour
 					// Counts levels while the running sum stays below money; sum starts as the
 					// next level's cost, so i is the number of extra terms added.
 					if (sum < GameManager.Instance.totalMoney) {
-						current = baseCost * GameManager.Instance.HelpPowBigIntegerDouble(mult, s);
+						current = s <= 11 ? baseCost + s - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, s - 11);
 						s++;
 						sum += current;
 						i++;

@@ -541,10 +541,10 @@ public class GameManager : MonoBehaviour
             SubValueDiamonds(cost);
             for (int i = 0; i < 5; i++)
             {
-                Card card1 = cardShop.rollCard(RollCardType.Random);
-                card1.level += 1;
-                card1.Use(false);
-                showNewCard.GetComponent<CardInfo>().AddToQueueOfShowNewCard(card1);
+                Card card = cardShop.rollCard(RollCardType.Random);
+                card.level += 1;
+                card.Use(false);
+                showNewCard.GetComponent<CardInfo>().AddToQueueOfShowNewCard(card);
             }
         }
         else
@@ -876,11 +876,11 @@ public class GameManager : MonoBehaviour
                 {
                     double upCost = building.getUpgradeCost();
                     int bought = 0;
-                    bool bought_stop = true;
+                    bool affordable = true;
                     double lastValue = upCost;
                     int lvl = building.level + 1;
-                    double lastTMC = upCost;
-                    while (bought_stop)
+                    double lastTotalCost = upCost;
+                    while (affordable)
                     {
                         // The comparison is strict, so having exactly the running cost stops the
                         // loop there.
@@ -888,17 +888,17 @@ public class GameManager : MonoBehaviour
                         {
                             lastValue = building.baseCost * HelpPowBigIntegerDouble(building.mult, lvl) * building.upgradeCostReduce * building.reduceCostCard;
                             lvl++;
-                            lastTMC = upCost;
+                            lastTotalCost = upCost;
                             upCost += lastValue;
                             bought++;
                         }
                         else
                         {
-                            bought_stop = false;
+                            affordable = false;
                         }
                     }
                     val[0] = bought;
-                    val[1] = lastTMC;
+                    val[1] = lastTotalCost;
                     return val;
                 }
             default:
@@ -949,8 +949,8 @@ public class GameManager : MonoBehaviour
     public string TextNumber(double number)
     {
         int numberOfdigit = NumberOfDigitsDouble(number);
-        char char2 = '&';
-        char char3 = '%';
+        char secondLetter = '&';
+        char firstLetter = '%';
         char space = ' ';
         char space2 = ' ';
         if (numberOfdigit < 4)
@@ -963,52 +963,52 @@ public class GameManager : MonoBehaviour
             switch (numberOfdigit)
             {
                 case 4:
-                    char2 = ' ';
-                    char3 = 'K';
+                    secondLetter = ' ';
+                    firstLetter = 'K';
                     break;
                 case 5:
-                    char2 = ' ';
-                    char3 = 'K';
+                    secondLetter = ' ';
+                    firstLetter = 'K';
                     break;
                 case 6:
-                    char2 = ' ';
-                    char3 = 'K';
+                    secondLetter = ' ';
+                    firstLetter = 'K';
                     break;
                 case 7:
-                    char2 = ' ';
-                    char3 = 'M';
+                    secondLetter = ' ';
+                    firstLetter = 'M';
                     break;
                 case 8:
-                    char2 = ' ';
-                    char3 = 'M';
+                    secondLetter = ' ';
+                    firstLetter = 'M';
                     break;
                 case 9:
-                    char2 = ' ';
-                    char3 = 'M';
+                    secondLetter = ' ';
+                    firstLetter = 'M';
                     break;
                 case 10:
-                    char2 = ' ';
-                    char3 = 'B';
+                    secondLetter = ' ';
+                    firstLetter = 'B';
                     break;
                 case 11:
-                    char2 = ' ';
-                    char3 = 'B';
+                    secondLetter = ' ';
+                    firstLetter = 'B';
                     break;
                 case 12:
-                    char2 = ' ';
-                    char3 = 'B';
+                    secondLetter = ' ';
+                    firstLetter = 'B';
                     break;
                 case 13:
-                    char2 = ' ';
-                    char3 = 'T';
+                    secondLetter = ' ';
+                    firstLetter = 'T';
                     break;
                 case 14:
-                    char2 = ' ';
-                    char3 = 'T';
+                    secondLetter = ' ';
+                    firstLetter = 'T';
                     break;
                 case 15:
-                    char2 = ' ';
-                    char3 = 'T';
+                    secondLetter = ' ';
+                    firstLetter = 'T';
                     break;
 
             }
@@ -1016,15 +1016,15 @@ public class GameManager : MonoBehaviour
             // 1e15 printing as plain digits without an exponent.
             if (numberOfdigit % 3 == 0)
             {
-                return number.ToString()[0] + number.ToString()[1].ToString() + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + number.ToString()[4].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                return number.ToString()[0] + number.ToString()[1].ToString() + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + number.ToString()[4].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
             }
             else if (numberOfdigit % 3 == 1)
             {
-                return number.ToString()[0] + "." + number.ToString()[1].ToString() + number.ToString()[2].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                return number.ToString()[0] + "." + number.ToString()[1].ToString() + number.ToString()[2].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
             }
             else if (numberOfdigit % 3 == 2)
             {
-                return number.ToString()[0] + number.ToString()[1].ToString() + "." + number.ToString()[2].ToString() + number.ToString()[3].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                return number.ToString()[0] + number.ToString()[1].ToString() + "." + number.ToString()[2].ToString() + number.ToString()[3].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
             }
         }
         else if (numberOfdigit > 15)
@@ -1034,128 +1034,128 @@ public class GameManager : MonoBehaviour
                 // The letter pair is worked out from the digit count. Below 94 digits the first
                 // letter stays 'a' (97 + 0). Above that, each further 78 digits advances the first
                 // letter once, starting from 'b'.
-                int requireValue = numberOfdigit;
-                int requireValue2 = 1;
-                if (requireValue < 94)
+                int secondLetterIndex = numberOfdigit;
+                int firstLetterIndex = 1;
+                if (secondLetterIndex < 94)
                 {
-                    requireValue = requireValue - 15;
-                    requireValue2 = 0;
+                    secondLetterIndex = secondLetterIndex - 15;
+                    firstLetterIndex = 0;
                 }
                 else
                 {
-                    requireValue = requireValue - 93;
-                    while (requireValue > 78)
+                    secondLetterIndex = secondLetterIndex - 93;
+                    while (secondLetterIndex > 78)
                     {
-                        requireValue = requireValue - 78;
-                        requireValue2++;
+                        secondLetterIndex = secondLetterIndex - 78;
+                        firstLetterIndex++;
                     }
                 }
                 // Example: 18 digits gives 3, then 3 / 3 - 1 = 0, so the suffix is "aa". 21 digits
                 // gives "ab".
-                requireValue = requireValue / 3;
-                requireValue = requireValue - 1;
-                char2 = (char)(97 + requireValue);
-                char3 = (char)(97 + requireValue2);
+                secondLetterIndex = secondLetterIndex / 3;
+                secondLetterIndex = secondLetterIndex - 1;
+                secondLetter = (char)(97 + secondLetterIndex);
+                firstLetter = (char)(97 + firstLetterIndex);
 
                 if (number.ToString()[1] != '.')
                 {
-                    return number.ToString()[0] + "00.00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + "00.00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[3] == 'E')
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + "0.00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + "0.00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[4] == 'E')
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + ".00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + ".00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[5] == 'E')
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + "." + number.ToString()[4].ToString() + "0" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + "." + number.ToString()[4].ToString() + "0" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + "." + number.ToString()[4].ToString() + number.ToString()[5].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + number.ToString()[3].ToString() + "." + number.ToString()[4].ToString() + number.ToString()[5].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
             }
             else if (numberOfdigit % 3 == 1)
             {
-                int requireValue = numberOfdigit;
-                int requireValue2 = 1;
-                if (requireValue < 94)
+                int secondLetterIndex = numberOfdigit;
+                int firstLetterIndex = 1;
+                if (secondLetterIndex < 94)
                 {
-                    requireValue = requireValue - 15;
-                    requireValue2 = 0;
+                    secondLetterIndex = secondLetterIndex - 15;
+                    firstLetterIndex = 0;
                 }
                 else
                 {
-                    requireValue = requireValue - 93;
-                    while (requireValue > 78)
+                    secondLetterIndex = secondLetterIndex - 93;
+                    while (secondLetterIndex > 78)
                     {
-                        requireValue = requireValue - 78;
-                        requireValue2++;
+                        secondLetterIndex = secondLetterIndex - 78;
+                        firstLetterIndex++;
                     }
                 }
                 // The +2 lines the count up with the divide by 3. Example: 16 digits gives 1 + 2 =
                 // 3, then 3 / 3 - 1 = 0, which is "aa". 19 digits gives "ab".
-                requireValue = requireValue + 2;
-                requireValue = requireValue / 3;
-                requireValue = requireValue - 1;
-                char2 = (char)(97 + requireValue);
-                char3 = (char)(97 + requireValue2);
+                secondLetterIndex = secondLetterIndex + 2;
+                secondLetterIndex = secondLetterIndex / 3;
+                secondLetterIndex = secondLetterIndex - 1;
+                secondLetter = (char)(97 + secondLetterIndex);
+                firstLetter = (char)(97 + firstLetterIndex);
                 if (number.ToString()[1] != '.')
                 {
-                    return number.ToString()[0] + ".00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + ".00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[3] == 'E')
                 {
-                    return number.ToString()[0] + "." + number.ToString()[2].ToString() + "0" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + "." + number.ToString()[2].ToString() + "0" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else
                 {
-                    return number.ToString()[0] + "." + number.ToString()[2].ToString() + number.ToString()[3].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + "." + number.ToString()[2].ToString() + number.ToString()[3].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
 
             }
             else if (numberOfdigit % 3 == 2)
             {
-                int requireValue = numberOfdigit;
-                int requireValue2 = 1;
-                if (requireValue < 94)
+                int secondLetterIndex = numberOfdigit;
+                int firstLetterIndex = 1;
+                if (secondLetterIndex < 94)
                 {
-                    requireValue = requireValue - 15;
-                    requireValue2 = 0;
+                    secondLetterIndex = secondLetterIndex - 15;
+                    firstLetterIndex = 0;
                 }
                 else
                 {
-                    requireValue = requireValue - 93;
-                    while (requireValue > 78)
+                    secondLetterIndex = secondLetterIndex - 93;
+                    while (secondLetterIndex > 78)
                     {
-                        requireValue = requireValue - 78;
-                        requireValue2++;
+                        secondLetterIndex = secondLetterIndex - 78;
+                        firstLetterIndex++;
                     }
                 }
                 // Example: 17 digits gives 2 + 1 = 3, then 3 / 3 - 1 = 0, which is "aa".
-                requireValue = requireValue + 1;
-                requireValue = requireValue / 3;
-                requireValue = requireValue - 1;
-                char2 = (char)(97 + requireValue);
-                char3 = (char)(97 + requireValue2);
+                secondLetterIndex = secondLetterIndex + 1;
+                secondLetterIndex = secondLetterIndex / 3;
+                secondLetterIndex = secondLetterIndex - 1;
+                secondLetter = (char)(97 + secondLetterIndex);
+                firstLetter = (char)(97 + firstLetterIndex);
                 if (number.ToString()[1] != '.')
                 {
-                    return number.ToString()[0] + "0.00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + "0.00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[3] == 'E')
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + ".00" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + ".00" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else if (number.ToString()[4] == 'E')
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + "0" + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + "0" + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
                 else
                 {
-                    return number.ToString()[0] + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + number.ToString()[4].ToString() + space2.ToString() + space.ToString() + char3.ToString() + char2.ToString(); ;
+                    return number.ToString()[0] + number.ToString()[2].ToString() + "." + number.ToString()[3].ToString() + number.ToString()[4].ToString() + space2.ToString() + space.ToString() + firstLetter.ToString() + secondLetter.ToString();
                 }
             }
         }
@@ -2403,9 +2403,9 @@ public class GameManager : MonoBehaviour
     void Load()
     {
 
-        int num = PlayerPrefs.GetInt(getFirstEnter(), 1);
+        int savedFirstEnter = PlayerPrefs.GetInt(getFirstEnter(), 1);
 
-        if (num == 1)
+        if (savedFirstEnter == 1)
         {
             firstEnter = true;
         }
@@ -2448,46 +2448,46 @@ public class GameManager : MonoBehaviour
         totalUnlockables = PlayerPrefs.GetInt(getTotalUnlockables(), 0);
         daySinceInstall = PlayerPrefs.GetInt(getDaySinceInstall(), 0);
 
-        int num2 = PlayerPrefs.GetInt(getIsRated(), 0);
+        int savedIsRated = PlayerPrefs.GetInt(getIsRated(), 0);
 
-        if (num2 == 0)
+        if (savedIsRated == 0)
         {
             isRated = false;
         }
-        if (num2 == 1)
+        if (savedIsRated == 1)
         {
             isRated = true;
         }
 
-        int num3 = PlayerPrefs.GetInt(getTelegram(), 0);
+        int savedTelegram = PlayerPrefs.GetInt(getTelegram(), 0);
 
-        if (num3 == 0)
+        if (savedTelegram == 0)
         {
             telegram = false;
         }
-        if (num3 == 1)
+        if (savedTelegram == 1)
         {
             telegram = true;
         }
 
-        int num4 = PlayerPrefs.GetInt(getInstagram(), 0);
+        int savedInstagram = PlayerPrefs.GetInt(getInstagram(), 0);
 
-        if (num4 == 0)
+        if (savedInstagram == 0)
         {
             instagram = false;
         }
-        if (num4 == 1)
+        if (savedInstagram == 1)
         {
             instagram = true;
         }
 
-        int num5 = PlayerPrefs.GetInt(getRbFlag(), 0);
+        int savedRbFlag = PlayerPrefs.GetInt(getRbFlag(), 0);
 
-        if (num5 == 0)
+        if (savedRbFlag == 0)
         {
             rbFlag = false;
         }
-        if (num5 == 1)
+        if (savedRbFlag == 1)
         {
             rbFlag = true;
         }
@@ -2497,13 +2497,13 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < abilitiesSource.Count; i++)
         {
-            int num6 = PlayerPrefs.GetInt(abilitiesSource[i].getIsUsed(), 0);
+            int savedIsUsed = PlayerPrefs.GetInt(abilitiesSource[i].getIsUsed(), 0);
 
-            if (num6 == 0)
+            if (savedIsUsed == 0)
             {
                 abilitiesSource[i].isUsed = false;
             }
-            if (num6 == 1)
+            if (savedIsUsed == 1)
             {
                 abilitiesSource[i].isUsed = true;
             }
@@ -2533,13 +2533,13 @@ public class GameManager : MonoBehaviour
             skills[i].timer = double.Parse(PlayerPrefs.GetString(skills[i].getTimer(), 0.ToString()));
             skills[i].executionTimer = double.Parse(PlayerPrefs.GetString(skills[i].getExecutionTimer(), 0.ToString()));
 
-            int num7 = PlayerPrefs.GetInt(skills[i].getIsFirstExecute(), 1);
+            int savedIsFirstExecute = PlayerPrefs.GetInt(skills[i].getIsFirstExecute(), 1);
 
-            if (num7 == 0)
+            if (savedIsFirstExecute == 0)
             {
                 skills[i].isFirstExecute = false;
             }
-            if (num7 == 1)
+            if (savedIsFirstExecute == 1)
             {
                 skills[i].isFirstExecute = true;
             }
@@ -2573,13 +2573,13 @@ public class GameManager : MonoBehaviour
             buildings[i].globalProfitMult = PlayerPrefs.GetFloat(buildings[i].getGlobalProfitMult(), 1);
             buildings[i].upgradeCostReduce = double.Parse(PlayerPrefs.GetString(buildings[i].getUpgradeCostReduce(), 1.ToString()));
 
-            int num8 = PlayerPrefs.GetInt(buildings[i].getAutoColect(), 0);
+            int savedAutoCollect = PlayerPrefs.GetInt(buildings[i].getAutoColect(), 0);
 
-            if (num8 == 0)
+            if (savedAutoCollect == 0)
             {
                 buildings[i].autocollect = false;
             }
-            if (num8 == 1)
+            if (savedAutoCollect == 1)
             {
                 buildings[i].autocollect = true;
             }
@@ -2593,24 +2593,24 @@ public class GameManager : MonoBehaviour
 
         dailyObj.currentCollectable = PlayerPrefs.GetInt(dailyObj.getCurrentCollectable(), 0);
         dailyObj.lastDayCollected = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(dailyObj.getLastDayCollected(), dailyObj.lastDayCollectedDefault.ToBinary().ToString())));
-        int num9 = PlayerPrefs.GetInt(dailyObj.getIsCollected(), 0);
+        int savedIsCollected = PlayerPrefs.GetInt(dailyObj.getIsCollected(), 0);
 
-        if (num9 == 0)
+        if (savedIsCollected == 0)
         {
             dailyObj.isCollected = false;
         }
-        if (num9 == 1)
+        if (savedIsCollected == 1)
         {
             dailyObj.isCollected = true;
         }
 
-        int num10 = PlayerPrefs.GetInt(dailyObj.getIsIncreased(), 0);
+        int savedIsIncreased = PlayerPrefs.GetInt(dailyObj.getIsIncreased(), 0);
 
-        if (num10 == 0)
+        if (savedIsIncreased == 0)
         {
             dailyObj.isIncreased = false;
         }
-        if (num10 == 1)
+        if (savedIsIncreased == 1)
         {
             dailyObj.isIncreased = true;
         }
@@ -2638,46 +2638,46 @@ public class GameManager : MonoBehaviour
             ShopManager.Instance.DidPurchaseAnyItem = true;
         }
 
-        int num12 = PlayerPrefs.GetInt(tutorial.getPlayerUpgradeBool(), 0);
+        int savedPlayerUpgrade = PlayerPrefs.GetInt(tutorial.getPlayerUpgradeBool(), 0);
 
-        if (num12 == 0)
+        if (savedPlayerUpgrade == 0)
         {
             tutorial.playerUpgradeBool = false;
         }
-        if (num12 == 1)
+        if (savedPlayerUpgrade == 1)
         {
             tutorial.playerUpgradeBool = true;
         }
 
-        int num13 = PlayerPrefs.GetInt(tutorial.getBusinessUpgradeBool(), 0);
+        int savedBusinessUpgrade = PlayerPrefs.GetInt(tutorial.getBusinessUpgradeBool(), 0);
 
-        if (num13 == 0)
+        if (savedBusinessUpgrade == 0)
         {
             tutorial.businessUpgradeBool = false;
         }
-        if (num13 == 1)
+        if (savedBusinessUpgrade == 1)
         {
             tutorial.businessUpgradeBool = true;
         }
 
-        int num14 = PlayerPrefs.GetInt(tutorial.getPrestigeTutorialBool(), 0);
+        int savedPrestigeTutorial = PlayerPrefs.GetInt(tutorial.getPrestigeTutorialBool(), 0);
 
-        if (num14 == 0)
+        if (savedPrestigeTutorial == 0)
         {
             tutorial.prestigeTutorialBool = false;
         }
-        if (num14 == 1)
+        if (savedPrestigeTutorial == 1)
         {
             tutorial.prestigeTutorialBool = true;
         }
 
-        int num15 = PlayerPrefs.GetInt(tutorial.getAutoCollectTutorialBool(), 0);
+        int savedAutoCollectTutorial = PlayerPrefs.GetInt(tutorial.getAutoCollectTutorialBool(), 0);
 
-        if (num15 == 0)
+        if (savedAutoCollectTutorial == 0)
         {
             tutorial.autoCollectTutorialBool = false;
         }
-        if (num15 == 1)
+        if (savedAutoCollectTutorial == 1)
         {
             tutorial.autoCollectTutorialBool = true;
         }

@@ -679,7 +679,7 @@ public class PanelManager : MonoBehaviour
 
     public void OpenRocketBoySecondAcceptPanel(double moneyAmt)
     {
-        rocketBoyAcceptMoneyAmt.text = "+ " + GameManager.Instance.TextNumber(moneyAmt); ;
+        rocketBoyAcceptMoneyAmt.text = "+ " + GameManager.Instance.TextNumber(moneyAmt);
         rocketBoySecondAccept.SetActive(true);
     }
     public void CloseRocketBoySecondAcceptPanel()

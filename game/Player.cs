@@ -361,26 +361,26 @@ public class Player : MonoBehaviour
 				return 100;					
 			case 3:
 				double sum = GetUpgradeCost();
-				int i = 0;
-				bool notenough = true;
-				double current = sum;
-				int s = level + 1;
-				while (notenough)
+				int bought = 0;
+				bool affordable = true;
+				double lastValue = sum;
+				int lvl = level + 1;
+				while (affordable)
 				{
 					// Counts levels while the running sum stays below money; sum starts as the
-					// next level's cost, so i is the number of extra terms added.
+					// next level's cost, so bought is the number of extra terms added.
 					if (sum < GameManager.Instance.totalMoney) {
-						current = s <= 11 ? baseCost + s - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, s - 11);
-						s++;
-						sum += current;
-						i++;
+						lastValue = lvl <= 11 ? baseCost + lvl - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, lvl - 11);
+						lvl++;
+						sum += lastValue;
+						bought++;
 					}
 					else
 					{
-						notenough = false;
+						affordable = false;
 					}
 				}
-				return i;
+				return bought;
 			default:
 				return 0;
 		}

@@ -238,7 +238,7 @@ public class Building{
     {
         // Geometric sum of the next levels upgrades, so mult must not be 1. Example: cost 100,
         // mult 2, levels 3 gives 100+200+400 = 700, if the helper returns mult^levels.
-        return getUpgradeCost() * (1 - GameManager.Instance.HelpPowBigIntegerDouble(mult, levels)) / (1-mult);
+        return getUpgradeCost() * (1 - GameManager.Instance.HelpPowDouble(mult, levels)) / (1-mult);
     }
     public void BuildingStateImproveNotification() {
         // Keeps reachedNewState true for 3 seconds while NotificationTimer runs it down.

@@ -426,7 +426,7 @@ public class GameManager : MonoBehaviour
         Invoke("CheckForceRateGame", 70f);
         SetComeBackAlarm();
         InvokeRepeating("CheckSkillsCoolDown", 0f, 0.5f);
-        InvokeRepeating("getBPPS", 0f, 0.5f);
+        InvokeRepeating("UpdateBPPS", 0f, 0.5f);
         InvokeRepeating("CheckNetWorthAchievement", 5f, 10f);
     }
 
@@ -886,7 +886,7 @@ public class GameManager : MonoBehaviour
                         // loop there.
                         if (upCost < totalMoney)
                         {
-                            lastValue = building.baseCost * HelpPowBigIntegerDouble(building.mult, lvl) * building.upgradeCostReduce * building.reduceCostCard;
+                            lastValue = building.baseCost * HelpPowDouble(building.mult, lvl) * building.upgradeCostReduce * building.reduceCostCard;
                             lvl++;
                             lastTotalCost = upCost;
                             upCost += lastValue;
@@ -1177,7 +1177,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Plain double power; very large levels overflow to infinity.
     /// </summary>
-    public double HelpPowBigIntegerDouble(double a, int level)
+    public double HelpPowDouble(double a, int level)
     {
         return Math.Pow(a, level);
     }
@@ -2692,7 +2692,7 @@ public class GameManager : MonoBehaviour
     /// Runs every 0.5 s. It records the best business income per second and refreshes the
     /// achievement only when a new maximum is set.
     /// </summary>
-    void getBPPS()
+    void UpdateBPPS()
     {
         BPPS = GetBusinessProfit(1);
         if (BPPS > maxBPPS)

@@ -274,7 +274,7 @@ public class PanelManager : MonoBehaviour
             double x = 10;
             // The slider shows progress toward the next power of ten: 12345 divided by 10^5 gives
             // about 0.12.
-            x = GameManager.Instance.HelpPowBigIntegerDouble(x, GameManager.Instance.NumberOfDigitsDouble(GameManager.Instance.MaxNetWorth));
+            x = GameManager.Instance.HelpPowDouble(x, GameManager.Instance.NumberOfDigitsDouble(GameManager.Instance.MaxNetWorth));
 
             levelSlider.value = (float)(GameManager.Instance.MaxNetWorth / x);
 

@@ -338,7 +338,7 @@ public class Player : MonoBehaviour
 		// later level. For levels = 1 the loop does not run.
 		for (int i = level + 1; i < level + levels; i++)
 		{
-			price = i <= 11 ? baseCost + i - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, i - 11);
+			price = i <= 11 ? baseCost + i - 1 : (baseCost + 10) * GameManager.Instance.HelpPowDouble(mult, i - 11);
 			upgradeAmounts += price;
 		}
 		return upgradeAmounts;
@@ -370,7 +370,7 @@ public class Player : MonoBehaviour
 					// Counts levels while the running sum stays below money; sum starts as the
 					// next level's cost, so bought is the number of extra terms added.
 					if (sum < GameManager.Instance.totalMoney) {
-						lastValue = lvl <= 11 ? baseCost + lvl - 1 : (baseCost + 10) * GameManager.Instance.HelpPowBigIntegerDouble(mult, lvl - 11);
+						lastValue = lvl <= 11 ? baseCost + lvl - 1 : (baseCost + 10) * GameManager.Instance.HelpPowDouble(mult, lvl - 11);
 						lvl++;
 						sum += lastValue;
 						bought++;

@@ -12,7 +12,7 @@ public class AcceptPanel : MonoBehaviour {
 	[Multiline]
 	public string disscussionTextTechCard;
 
-    private AcceptBuyType abt;
+    private AcceptBuyType buyType;
 	private Card card;
 	private int costPack;
 
@@ -35,13 +35,13 @@ public class AcceptPanel : MonoBehaviour {
 		 {
 		topicText.text = "ﺕﺭﺎﻛ ﺪﯾﺮﺧ";
 		disscusionText.text ="؟ ﺪﯾﺮﺧ ﯽﻣ ﺱﺎﻤﻟﺍ "+ card.cost+" ﺖﺧﺍﺩﺮﭘ ىﺍﺯﺍ ﻪﺑ ﺪﯾﺪﺟ ﺕﺭﺎﻛ ﻚﯾ";
-			abt = AcceptBuyType.oneCard;
+			buyType = AcceptBuyType.oneCard;
 		 }
 		else
 		{
 		topicText.text = "ﺕﺭﺎﮐ ﺎﻘﺗﺭﺍ";
 		disscusionText.text ="؟ ﺪﯿﻫﺪﯿﻣ ﺎﻘﺗﺭﺍ ﺱﺎﻤﻟﺍ "+ card.cost+ " ﺖﺧﺍﺩﺮﭘ ﯼﺍﺯﺍ ﻪﺑ ﺍﺭ ﺕﺭﺎﮐ";
-			abt = AcceptBuyType.oneCard;
+			buyType = AcceptBuyType.oneCard;
 		}
 		
 	}
@@ -50,7 +50,7 @@ public class AcceptPanel : MonoBehaviour {
             topicText.text = "ﺕﺭﺎﻛ ﻪﺘﺴﺑ";
             // The cost number is placed in front of the Inspector-set pack text.
             disscusionText.text = cost + disscussionTextTechCard;
-            abt = AcceptBuyType.pack;
+            buyType = AcceptBuyType.pack;
             costPack = cost;
     }
 
@@ -59,13 +59,13 @@ public class AcceptPanel : MonoBehaviour {
 
 		AudioManager.Instance.Play ("openMenu");
 		// Diamonds are checked at confirm time, not when the dialog was set up.
-		if (abt == AcceptBuyType.oneCard) {
+		if (buyType == AcceptBuyType.oneCard) {
 			if (GameManager.Instance.diamonds >= card.cost) {
 				GameManager.Instance.cardBuyButtonPreesed (card);
 			} else {
 				NotEnoughMoney (card.cost);
 			}
-		}else if (abt == AcceptBuyType.pack) {
+		}else if (buyType == AcceptBuyType.pack) {
 			if (GameManager.Instance.diamonds >= costPack) {
 				GameManager.Instance.cardPackBuyButtonPreesed (costPack);
 			} else {

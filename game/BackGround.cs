@@ -141,18 +141,18 @@ public class BackGround : MonoBehaviour
         // example, randomFactor 2 and x 0.5 give y = √1.75 ≈ 1.32.
         float y = (float)Math.Sqrt((randomFactor) - Math.Pow(x, 2));
         newMoney.transform.position = touchPos + new Vector3(x, y, 0.0f);
-        Vector3 a = new Vector3(newMoney.transform.position.x, 0, player.transform.position.z);
+        Vector3 pos = new Vector3(newMoney.transform.position.x, 0, player.transform.position.z);
         // Money spawned below 0.1 is raised to a random height between 1 and 3.5.
         if(newMoney.transform.position.y < 0.1)
         {
-            a.y = UnityEngine.Random.Range(1, 3.5f);
+            pos.y = UnityEngine.Random.Range(1, 3.5f);
         }
         else
         {
-            a.y = newMoney.transform.position.y;
+            pos.y = newMoney.transform.position.y;
         }
-        a.z = player.transform.position.z;
-        newMoney.transform.position = a;
+        pos.z = player.transform.position.z;
+        newMoney.transform.position = pos;
         character.GetComponent<Asghar>().allMoney.Add(newMoney);
         newMoney.GetComponent<Money>().ground = ground;
         newMoney.GetComponent<Money>().speed = moneySpeed;
@@ -171,7 +171,7 @@ public class BackGround : MonoBehaviour
         moneyText.name = "moneyText";
         // Uses the same per-tap value as TotalProfitCalculator.
         moneyText.GetComponentInChildren<Text>().text = GameManager.Instance.TextNumber(GameManager.Instance.player.moneyPertap * GameManager.Instance.handOfMidas);
-        moneyText.transform.position = a;
+        moneyText.transform.position = pos;
         moneyText.GetComponent<MoneyText>().player = player;
     }
 
@@ -180,8 +180,8 @@ public class BackGround : MonoBehaviour
         GameObject newCashStack = Instantiate(currentCashStack);
         newCashStack.name = "CashStack";
         newCashStack.GetComponent<Money>().isCashStack = true;
-        Vector3 a = new Vector3(UnityEngine.Random.Range(-2.0f, 2.0f), cashStackSpawnPoint.transform.position.y, player.transform.position.z);
-        newCashStack.transform.position = a;
+        Vector3 pos = new Vector3(UnityEngine.Random.Range(-2.0f, 2.0f), cashStackSpawnPoint.transform.position.y, player.transform.position.z);
+        newCashStack.transform.position = pos;
         character.GetComponent<Asghar>().allMoney.Add(newCashStack);
         newCashStack.GetComponent<Money>().ground = cashStackGround;
         newCashStack.GetComponent<Money>().speed = cashStackSpeed;
@@ -213,8 +213,8 @@ public class BackGround : MonoBehaviour
                 buttonsObj.Add(button);
                 // Lifts the floor by 5.5 + 2(i+1) units, so floor 0 goes up 7.5 and floor 2 goes
                 // up 11.5. Its BuildingObj target keeps the height cached before the lift.
-                Vector3 a = new Vector3(buildingsObj[building.id].floorList[i].transform.position.x, buildingsObj[building.id].floorList[i].transform.position.y + ((5.5f) + (((i + 1) * 2))), buildingsObj[building.id].floorList[i].transform.position.z);
-                buildingsObj[building.id].floorList[i].transform.position = a;
+                Vector3 liftedPos = new Vector3(buildingsObj[building.id].floorList[i].transform.position.x, buildingsObj[building.id].floorList[i].transform.position.y + ((5.5f) + (((i + 1) * 2))), buildingsObj[building.id].floorList[i].transform.position.z);
+                buildingsObj[building.id].floorList[i].transform.position = liftedPos;
                 buildingsObj[building.id].floorList[i].GetComponent<BuildingObj>().player = player;
                 buildingsObj[building.id].floorList[i].GetComponent<BuildingObj>().speed = buildingObjSpeed;
                 buildingsObj[building.id].floorList[i].GetComponent<BuildingObj>().target.y = cachedY;
@@ -264,9 +264,9 @@ public class BackGround : MonoBehaviour
 
     public void GenerateTapParticle(Vector3 genPos)
     {
-        Vector3 a = genPos;
-        a.z = player.transform.position.z - 1;
-        Instantiate(currentTapPrefab, a, Quaternion.Euler(-90.00001f, 0, 0));
+        Vector3 pos = genPos;
+        pos.z = player.transform.position.z - 1;
+        Instantiate(currentTapPrefab, pos, Quaternion.Euler(-90.00001f, 0, 0));
     }
 
     public void GenerateIncomeParticle(Vector3 genPos, int number)
@@ -306,16 +306,16 @@ public class BackGround : MonoBehaviour
 
     public void GenerateSuperChargerParticle()
     {
-        Vector3 a = new Vector3(0, -0.02f, 0);
-        a.z = player.transform.position.z - 1;
-        superChargerObj = Instantiate(superChargerPrefab, a, Quaternion.Euler(90.00001f, 0, 0));
+        Vector3 pos = new Vector3(0, -0.02f, 0);
+        pos.z = player.transform.position.z - 1;
+        superChargerObj = Instantiate(superChargerPrefab, pos, Quaternion.Euler(90.00001f, 0, 0));
     }
 
     public void GenerateCollisionParticle(Vector3 genPos)
     {
-        Vector3 a = genPos;
-        a.z = player.transform.position.z - 1;
-        Instantiate(collisionPrefab, a, Quaternion.Euler(-90.00001f, 0, 0));
+        Vector3 pos = genPos;
+        pos.z = player.transform.position.z - 1;
+        Instantiate(collisionPrefab, pos, Quaternion.Euler(-90.00001f, 0, 0));
     }
 
     public void PlayerOut()
@@ -345,14 +345,14 @@ public class BackGround : MonoBehaviour
         player.GetComponent<Character>().target.x = 0;
         character.GetComponent<Asghar>().InvokeRepeating("Collect", 0f, 0.6f);
         truckReady = true;
-        Vector3 t = new Vector3(0f, 0f, 0f);
-        t.y = truck.transform.position.y;
-        t.z = truck.transform.position.z;
-        t.x = -truckOutPos.transform.position.x;
-        truck.transform.position = t;
+        Vector3 truckPos = new Vector3(0f, 0f, 0f);
+        truckPos.y = truck.transform.position.y;
+        truckPos.z = truck.transform.position.z;
+        truckPos.x = -truckOutPos.transform.position.x;
+        truck.transform.position = truckPos;
         // With the target equal to the position, the truck stays put until InitTruck gives it a
         // new target.
-        truck.GetComponent<Truck>().target = t;
+        truck.GetComponent<Truck>().target = truckPos;
     }
 
     public void TruckCheck()
@@ -377,27 +377,27 @@ public class BackGround : MonoBehaviour
 
     public void GenerateQuickCashParticle()
     {
-        Vector3 a = new Vector3(0, 2f, 0);
-        a.z = player.transform.position.z - 1;
-        Instantiate(quickCashPrefab, a, Quaternion.Euler(-90.00001f, 0, 0));
+        Vector3 pos = new Vector3(0, 2f, 0);
+        pos.z = player.transform.position.z - 1;
+        Instantiate(quickCashPrefab, pos, Quaternion.Euler(-90.00001f, 0, 0));
     }
 
     public void GenerateStarExplosionParticle(Vector3 genPos)
     {
-        Vector3 a = new Vector3(0, 2f, 0);
-        a.x = genPos.x;
-        a.y = genPos.y - 1f;
-        a.z = player.transform.position.z - 1;
-        GameObject explosion = Instantiate(starExplosionPrefab, a, Quaternion.Euler(0, 0, 0));
+        Vector3 pos = new Vector3(0, 2f, 0);
+        pos.x = genPos.x;
+        pos.y = genPos.y - 1f;
+        pos.z = player.transform.position.z - 1;
+        GameObject explosion = Instantiate(starExplosionPrefab, pos, Quaternion.Euler(0, 0, 0));
         // The star explosion removes itself after 4 s.
         Destroy(explosion, 4f);
     }
 
     public void GenerateDiamondParticle()
     {
-        Vector3 a = new Vector3(0, 0.7f, 0);
-        a.z = player.transform.position.z - 1;
-        Instantiate(diamondParticle, a, Quaternion.Euler(0, 0, 0));
+        Vector3 pos = new Vector3(0, 0.7f, 0);
+        pos.z = player.transform.position.z - 1;
+        Instantiate(diamondParticle, pos, Quaternion.Euler(0, 0, 0));
     }
 
     void CarCome()

@@ -101,26 +101,26 @@ public class FatCat : MonoBehaviour {
         int hour = time / 3600;
         int minute = (time % 3600) / 60;
         int second = (time % 3600) % 60;
-        string hur = hour.ToString();
-        string mnt;
+        string hourText = hour.ToString();
+        string minuteText;
         if (minute < 10)
         {
-            mnt = "0" + minute.ToString();
+            minuteText = "0" + minute.ToString();
         }
         else
         {
-            mnt = minute.ToString();
+            minuteText = minute.ToString();
         }
-        string snd;
+        string secondText;
         if (second < 10)
         {
-            snd = "0" + second.ToString();
+            secondText = "0" + second.ToString();
         }
         else
         {
-            snd = second.ToString();
+            secondText = second.ToString();
         }
-        string clockText = hur + " : " + mnt + " : " + snd;
+        string clockText = hourText + " : " + minuteText + " : " + secondText;
 
         return clockText;
     }

@@ -271,28 +271,27 @@ public class PanelManager : MonoBehaviour
             // digits both share level 1.
             GameManager.Instance.playerLevel = GameManager.Instance.NumberOfDigitsDouble(GameManager.Instance.MaxNetWorth) - 1;
 
-            double x = 10;
             // The slider shows progress toward the next power of ten: 12345 divided by 10^5 gives
             // about 0.12.
-            x = GameManager.Instance.HelpPowDouble(x, GameManager.Instance.NumberOfDigitsDouble(GameManager.Instance.MaxNetWorth));
+            double nextPowerOfTen = GameManager.Instance.HelpPowDouble(10, GameManager.Instance.NumberOfDigitsDouble(GameManager.Instance.MaxNetWorth));
 
-            levelSlider.value = (float)(GameManager.Instance.MaxNetWorth / x);
+            levelSlider.value = (float)(GameManager.Instance.MaxNetWorth / nextPowerOfTen);
 
-            int y = 0;
+            int nameIndex = 0;
 
             // Every twelve levels move to the next name, and the index is clamped to the last name
             // so high levels never run past the list.
             if (GameManager.Instance.playerLevel / 12 >= playerLevelNames.Count - 1)
             {
-                y = playerLevelNames.Count - 1;
+                nameIndex = playerLevelNames.Count - 1;
             }
             else
             {
-                y = GameManager.Instance.playerLevel / 12;
+                nameIndex = GameManager.Instance.playerLevel / 12;
             }
 
 
-            levelNameText.text = playerLevelNames[y] + space + "(" + GameManager.Instance.playerLevel + ")";
+            levelNameText.text = playerLevelNames[nameIndex] + space + "(" + GameManager.Instance.playerLevel + ")";
         }
 
         // This runs every frame, so the reward fires only when the displayed name and level text
@@ -504,12 +503,12 @@ public class PanelManager : MonoBehaviour
         diamondNotificationisOpen = true;
         OpenDiamondNotification(true,false);
 
-        int p = 0;
+        int packPrice = 0;
         int diamonds = 0;
 
-        string e = "ﺱﺎﻤﻟﺍ ";
-        string t1 = "ﻥﺎﻣﻮﺗ ";
-        string t2 = "ﺭﺍﺰﻫ";
+        string diamondWord = "ﺱﺎﻤﻟﺍ ";
+        string tomanWord = "ﻥﺎﻣﻮﺗ ";
+        string thousandWord = "ﺭﺍﺰﻫ";
 
 
         // Price is rounded up to the smallest diamond pack that covers it, e.g. 300 picks the 500
@@ -517,37 +516,37 @@ public class PanelManager : MonoBehaviour
         // diamondAmount keeps its previous pack.
         if (price <= 180)
         {
-            p = GameManager.Instance.prices[0];
+            packPrice = GameManager.Instance.prices[0];
             diamonds = 180;
             diamondAmount = 0;
         }
         else if (price > 180 && price <= 500)
         {
-            p = GameManager.Instance.prices[1];
+            packPrice = GameManager.Instance.prices[1];
             diamonds = 500;
             diamondAmount = 1;
         }
         else if (price > 500 && price <= 1200)
         {
-            p = GameManager.Instance.prices[2];
+            packPrice = GameManager.Instance.prices[2];
             diamonds = 1200;
             diamondAmount = 2;
         }
         else if (price > 1200 && price <= 3200)
         {
-            p = GameManager.Instance.prices[3];
+            packPrice = GameManager.Instance.prices[3];
             diamonds = 3200;
             diamondAmount = 3;
         }
         else if (price > 3200 && price <= 6500)
         {
-            p = GameManager.Instance.prices[4];
+            packPrice = GameManager.Instance.prices[4];
             diamonds = 6500;
             diamondAmount = 4;
         }
 
-        notEnoughNumberText.text = e + diamonds;
-        notEnoughPriceText.text = t1 + t2 + " " + p;
+        notEnoughNumberText.text = diamondWord + diamonds;
+        notEnoughPriceText.text = tomanWord + thousandWord + " " + packPrice;
     }
 
     public void CloseNotEnoughtDimondsPanel()

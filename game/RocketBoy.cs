@@ -75,31 +75,31 @@ public class RocketBoy : MonoBehaviour
     }
     public void RandomMove()
     {
-        float number = 2;
+        float height = 2;
         // Alternates high and low targets so the flight bobs up and down.
         up = !up;
         if (up)
         {
-            number = UnityEngine.Random.Range(3.5f, 4.0f);
+            height = UnityEngine.Random.Range(3.5f, 4.0f);
         }
         else if (!up)
         {
-            number = UnityEngine.Random.Range(1.7f, 2.5f);
+            height = UnityEngine.Random.Range(1.7f, 2.5f);
         }
-        Vector3 tg = new Vector3(0, 0, 0);
-        tg.y = number;
-        tg.z = player.transform.position.z;
+        Vector3 newTarget = new Vector3(0, 0, 0);
+        newTarget.y = height;
+        newTarget.z = player.transform.position.z;
         // Steps 0.9 back toward the middle near the edges; the bounds shift with facing. Between
-        // them tg.x stays 0, sending it to the centre.
+        // them newTarget.x stays 0, sending it to the centre.
         if ((!isFacingRight && transform.position.x > -1.4f) || (isFacingRight && transform.position.x > 2.3f))
         {
-            tg.x = transform.position.x - 0.9f;
+            newTarget.x = transform.position.x - 0.9f;
         }
         else if ((!isFacingRight && transform.position.x < -2.3f) || (isFacingRight && transform.position.x < 1.4f))
         {
-            tg.x = transform.position.x + 0.9f;
+            newTarget.x = transform.position.x + 0.9f;
         }
-        target = tg;
+        target = newTarget;
 
         // Range with ints excludes 6, so one of five lines plays.
         int rand = UnityEngine.Random.Range(1, 6);

@@ -48,13 +48,13 @@ public class AbilityButton : MonoBehaviour {
 		{
 			// The button is enabled only when cost <= totalMoney. This is the only affordability
 			// gate shown before BuyAbilityButtonPressed.
-			buyButton.GetComponent<Button>().interactable = false;
+			buyButton.interactable = false;
 			buyImg.sprite = buyOffImg;
 		}
 		// else player can buy this levelUp and enable the button
 		else
 		{
-			buyButton.GetComponent<Button>().interactable = true;
+			buyButton.interactable = true;
 			buyImg.sprite = buyOnImg;
 		}
 		// This runs after the sprite choice above so that the unlock sprite for a level-0 skill

@@ -265,10 +265,9 @@ public class AudioManager : MonoBehaviour
         {
             foreach (Sound s in sounds)
             {
-                float temp = s.volume;
                 if (s.name != "music")
                 {
-                    s.audioSource.volume = temp / soundDivider;
+                    s.audioSource.volume = s.volume / soundDivider;
                 }
             }
         }
@@ -281,14 +280,13 @@ public class AudioManager : MonoBehaviour
             }
             else
             {
-                float temp = s.volume;
                 if (s.name == "music")
                 {
-                    s.audioSource.volume = temp / musicDivider;
+                    s.audioSource.volume = s.volume / musicDivider;
                 }
                 else
                 {
-                    s.audioSource.volume = temp / soundDivider;
+                    s.audioSource.volume = s.volume / soundDivider;
                 }
             }
         }

@@ -164,7 +164,7 @@ public class CardShop : MonoBehaviour
         Card secondCard = rollCard(RollCardType.Normal);
         // Compared by reference, since rollCard returns the shared cardsSource entry. With only
         // one normal card this loop never ends.
-        while ((object)firstCard == (object)secondCard)
+        while (firstCard == secondCard)
         {
             secondCard = rollCard(RollCardType.Normal);
         }
@@ -239,9 +239,9 @@ public class CardShop : MonoBehaviour
     public string ChangeToClockForm(int time)
     {
 
-        int hours = (int)time / 3600;
-        int mins = (int)(time % 3600 / 60);
-        int secs = (int)(time % 3600 % 60);
+        int hours = time / 3600;
+        int mins = time % 3600 / 60;
+        int secs = time % 3600 % 60;
         string hour = "";
         string min = "";
         string sec = "";

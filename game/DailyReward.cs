@@ -363,9 +363,9 @@ public class DailyReward : MonoBehaviour
     public string ChangeToClockForm(int time)
     {
 
-        int hours = (int)time / 3600;
-        int mins = (int)(time % 3600 / 60);
-        int secs = (int)(time % 3600 % 60);
+        int hours = time / 3600;
+        int mins = time % 3600 / 60;
+        int secs = time % 3600 % 60;
         string hour = "";
         string min = "";
         string sec = "";

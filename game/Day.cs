@@ -34,7 +34,7 @@ public class Day : MonoBehaviour
         int h = System.DateTime.Now.Hour;
         int mi = System.DateTime.Now.Minute;
         int s = System.DateTime.Now.Second;
-        totalSeconds = (float)(h*3600 + mi*60 +s);
+        totalSeconds = h*3600 + mi*60 +s;
         // speed is taken per hour, so 1 tracks real time.
         speed = speed/3600f;
         // t counts hours from 06:00, so 07:30 gives 1.5 and 03:00 gives 21. Above 12 is night.

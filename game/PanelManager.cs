@@ -170,12 +170,12 @@ public class PanelManager : MonoBehaviour
         // disabled instead of indexing past the end.
         if(GameManager.Instance.abilities.Count == 0 || GameManager.Instance.totalMoney < GameManager.Instance.abilities[0].cost)
         {
-            buyAllAbilityButton.GetComponent<Button>().interactable = false;
+            buyAllAbilityButton.interactable = false;
             buyAllAbilityImg.sprite = buyAllAbilityOffImg;
         }         
         else
         {
-            buyAllAbilityButton.GetComponent<Button>().interactable = true;
+            buyAllAbilityButton.interactable = true;
             buyAllAbilityImg.sprite = buyAllAbilityOnImg;
 
         }

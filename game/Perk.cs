@@ -232,7 +232,7 @@ public class Perk : MonoBehaviour
             // branch below is the only place that turns it off.
             if (price <= GameManager.Instance.diamonds)
             {
-                buyButton.GetComponent<Button>().interactable = true;
+                buyButton.interactable = true;
                 buyImg.sprite = buyOnImg;
             }
         }
@@ -243,12 +243,12 @@ public class Perk : MonoBehaviour
             // A price below 1 means nothing is on cooldown, so the button is disabled.
             if (price < 1)
             {
-                buyButton.GetComponent<Button>().interactable = false;
+                buyButton.interactable = false;
                 buyImg.sprite = buyOffImg;
             }
             else
             {
-                buyButton.GetComponent<Button>().interactable = true;
+                buyButton.interactable = true;
                 buyImg.sprite = buyOnImg;
             }
         }
@@ -277,7 +277,7 @@ public class Perk : MonoBehaviour
             {
                 normalText.gameObject.SetActive(true);
                 iconObj.SetActive(true);
-                buyButton.GetComponent<Button>().interactable = true;
+                buyButton.interactable = true;
                 buyImg.sprite = buyOnImg;
                 BtText.gameObject.SetActive(false);
             }else if(GameManager.Instance.currentCloth != clothID)
@@ -285,7 +285,7 @@ public class Perk : MonoBehaviour
                 normalText.gameObject.SetActive(false);
                 BtText.gameObject.SetActive(true);
                 iconObj.SetActive(false);
-                buyButton.GetComponent<Button>().interactable = true;
+                buyButton.interactable = true;
                 buyImg.sprite = selectImg;
                 BtText.text = "ﺏﺎﺨﺘﻧﺍ";
             }else
@@ -293,7 +293,7 @@ public class Perk : MonoBehaviour
                 normalText.gameObject.SetActive(false);
                 BtText.gameObject.SetActive(true);
                 iconObj.SetActive(false);
-                buyButton.GetComponent<Button>().interactable = false;
+                buyButton.interactable = false;
                 buyImg.sprite = selectImg;
                 BtText.text = "ﻩﺪﺷ ﺏﺎﺨﺘﻧﺍ";
 
@@ -386,8 +386,6 @@ public class Perk : MonoBehaviour
             sString = sec.ToString();
         }
 
-        string r = hString + " : " + mString + " : " + sString;
-
-        return r;
+        return hString + " : " + mString + " : " + sString;
     }
 }

@@ -212,14 +212,14 @@ public class Player : MonoBehaviour
 				//not enough money for the upgrade cost disables the upgrade button
 				if (upgradeCost > GameManager.Instance.totalMoney)
 				{
-					upgradeButton.GetComponent<Button>().interactable = false;
+					upgradeButton.interactable = false;
 					upgradeButtonImg.sprite = upgradeOffImg;
 
 				}
 				//else the upgrade button becomes active again
 				else
 				{
-					upgradeButton.GetComponent<Button>().interactable = true;
+					upgradeButton.interactable = true;
 					upgradeButtonImg.sprite = upgradeOnImg;
 				}
 				upgradeCostText.text = GameManager.Instance.TextNumber(upgradeCost);
@@ -233,14 +233,14 @@ public class Player : MonoBehaviour
 				//not enough money for the upgrade cost disables the upgrade button
 				if (upgradeCost10 > GameManager.Instance.totalMoney)
 				{
-					upgradeButton.GetComponent<Button>().interactable = false;
+					upgradeButton.interactable = false;
 					upgradeButtonImg.sprite = upgradeOffImg;
 
 				}
 				//else the upgrade button becomes active again
 				else
 				{
-					upgradeButton.GetComponent<Button>().interactable = true;
+					upgradeButton.interactable = true;
 					upgradeButtonImg.sprite = upgradeOnImg;
 				}
 				upgradeCostText.text = GameManager.Instance.TextNumber(upgradeCost10);
@@ -253,14 +253,14 @@ public class Player : MonoBehaviour
 				//not enough money for the upgrade cost disables the upgrade button
 				if (upgradeCost100 > GameManager.Instance.totalMoney)
 				{
-					upgradeButton.GetComponent<Button>().interactable = false;
+					upgradeButton.interactable = false;
 					upgradeButtonImg.sprite = upgradeOffImg;
 
 				}
 				//else the upgrade button becomes active again
 				else
 				{
-					upgradeButton.GetComponent<Button>().interactable = true;
+					upgradeButton.interactable = true;
 					upgradeButtonImg.sprite = upgradeOnImg;
 				}
 				upgradeCostText.text = GameManager.Instance.TextNumber(upgradeCost100);
@@ -270,14 +270,14 @@ public class Player : MonoBehaviour
 				// In max mode the button is off only when not even one level is affordable.
 				if (fastBuyValue == 0)
 				{
-					upgradeButton.GetComponent<Button>().interactable = false;
+					upgradeButton.interactable = false;
 					upgradeButtonImg.sprite = upgradeOffImg;
 
 				}
 				//else the upgrade button becomes active again
 				else
 				{
-					upgradeButton.GetComponent<Button>().interactable = true;
+					upgradeButton.interactable = true;
 					upgradeButtonImg.sprite = upgradeOnImg;
 				}
 				upgradeLabelText.text = fastBuyValue.ToString() + " x ﺎﻘﺗﺭﺍ";
@@ -391,6 +391,6 @@ public class Player : MonoBehaviour
 	public void ChangeName()
 	{
 		// The keyboard is opened, but its text is not read here.
-		TouchScreenKeyboard kb = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.Default, false, false, true);
+		TouchScreenKeyboard.Open("", TouchScreenKeyboardType.Default, false, false, true);
 	}
 }

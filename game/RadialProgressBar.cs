@@ -51,7 +51,7 @@ public class RadialProgressBar : MonoBehaviour
 
             LoadingBar.GetComponent<Image>().color = new Color(1f, 1f, 1f);
             // Fills from 0 to 1 as the cooldown runs down; coolDown must not be 0.
-            LoadingBar.GetComponent<Image>().fillAmount = (float)(skill.coolDown - skill.timer) / (float)skill.coolDown;
+            LoadingBar.GetComponent<Image>().fillAmount = (float)(skill.coolDown - skill.timer) / skill.coolDown;
         }
         else
         {

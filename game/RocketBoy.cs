@@ -65,7 +65,7 @@ public class RocketBoy : MonoBehaviour
     public IEnumerator EnterScene()
     {
 
-        inHandBox.gameObject.SetActive(true);
+        inHandBox.SetActive(true);
         isExiting = false;
         // Resets the shared timer to 120 for the next visit; the visit lasts 30 seconds unless
         // tapped first.

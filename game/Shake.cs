@@ -35,7 +35,7 @@ public class Shake : MonoBehaviour
         }
         // Amount spent per 0.05-second tick: amount 1 over 0.5 seconds gives 0.1 per tick. DoShake
         // subtracts half of that, so the shake fades only halfway before StopShake.
-        reduceRatio = (float)(amount) / ((float)length / 0.05f);
+        reduceRatio = amount / (length / 0.05f);
         InvokeRepeating("DoShake", 0, 0.05f); //call DoShake function every 0.05f
         Invoke("StopShake", length);//call StopShake function after `length` time
     }
@@ -43,7 +43,7 @@ public class Shake : MonoBehaviour
     private void DoShake()
     {
         
-        shakeAmount -= (float)reduceRatio / 2;
+        shakeAmount -= reduceRatio / 2;
         if (shakeAmount > 0) //if shake amount exists
         {
             float y = (Random.value * shakeAmount * 2) - shakeAmount;//calculate y pos

@@ -63,7 +63,7 @@ public class Card
 
         if (!isRestart)
         {
-            GameManager.Instance.achievments[9].Refresh();
+            GameManager.Instance.achievments[(int)AchievmentType.TechCard].Refresh();
         }
     }
 

@@ -1466,7 +1466,7 @@ public class GameManager : MonoBehaviour
     public void RocketBoyClicked()
     {
         totalRocketBoys++;
-        achievments[3].Refresh();
+        achievments[(int)AchievmentType.RocketBoy].Refresh();
         // Random.Range with int arguments excludes the upper bound, so this yields 1 to 8.
         int val = UnityEngine.Random.Range(1, 9);
 
@@ -1826,7 +1826,7 @@ public class GameManager : MonoBehaviour
         // compound.
         double lastBonus = Math.Pow(MaxNetWorth, 0.33) / 126.325 / 100;
         lastPrestigeBonus = lastBonus;
-        achievments[10].Refresh();
+        achievments[(int)AchievmentType.PrestigeBonus].Refresh();
 
         for (int i = 0; i < buildings.Count; i++)
         {
@@ -2698,7 +2698,7 @@ public class GameManager : MonoBehaviour
         if (BPPS > maxBPPS)
         {
             maxBPPS = BPPS;
-            achievments[2].Refresh();
+            achievments[(int)AchievmentType.BPPs].Refresh();
         }
     }
 
@@ -2728,6 +2728,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void CheckNetWorthAchievement()
     {
-        achievments[1].Refresh();
+        achievments[(int)AchievmentType.NetWorth].Refresh();
     }
 }

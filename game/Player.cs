@@ -138,7 +138,7 @@ public class Player : MonoBehaviour
 		{
 			Destroy(GameManager.Instance.whiteFingerTab);
 		}
-		GameManager.Instance.achievments[0].Refresh();
+		GameManager.Instance.achievments[(int)AchievmentType.Tap].Refresh();
 		// Only one payout per tap: either the stack or the normal tap income, never both. The
 		// return value tells the caller whether to spawn normal tap effects.
 		bool result=GiveStack();

@@ -136,7 +136,7 @@ public class Skill : MonoBehaviour
             case SkillType.QuickCash:
                 gameManager.AddValueTotalMoney(gameManager.GetBusinessProfit(number));
                 gameManager.totalQuickCash++;
-                gameManager.achievments[4].Refresh();
+                gameManager.achievments[(int)AchievmentType.QuickCash].Refresh();
                 backGround.GenerateQuickCashParticle();
                 timer = coolDown;
                 return;
@@ -151,26 +151,26 @@ public class Skill : MonoBehaviour
                     gameManager.rbFlag = true;
                 }
                 gameManager.totalBusinessSuperCharged++;
-                gameManager.achievments[5].Refresh();
+                gameManager.achievments[(int)AchievmentType.BusinessSuperCharged].Refresh();
                 backGround.GenerateSuperChargerParticle();
                 break;
             case SkillType.AutoTap:
                 gameManager.autoTapTimer = 0;
                 gameManager.totalAutoTap++;
-                gameManager.achievments[6].Refresh();
+                gameManager.achievments[(int)AchievmentType.AutoTap].Refresh();
                 break;
             case SkillType.CashStackChance:
                 gameManager.player.cashStackChance *= number;
                 backGround.currentCashStack = backGround.shinyCashStack;
                 gameManager.totalCashStack++;
-                gameManager.achievments[7].Refresh();
+                gameManager.achievments[(int)AchievmentType.CashStack].Refresh();
                 break;
             case SkillType.HandOfMidas:
                 gameManager.handOfMidas = number;
                 backGround.currentMoney = backGround.shinyMoneyPrefab;
                 backGround.currentTapPrefab = backGround.superTapPrefab;
                 gameManager.totalHandOfMidas++;
-                gameManager.achievments[8].Refresh();
+                gameManager.achievments[(int)AchievmentType.HandOfMidas].Refresh();
                 break;
         }
 

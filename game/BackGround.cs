@@ -441,7 +441,7 @@ public class BackGround : MonoBehaviour
 
     void AsgharDialog()
     {
-        // Five grounded objects or more play one of five lines, two to four play one of two, and
+        // Ten grounded objects or more play one of five lines, two to four play one of two, and
         // any other count stays silent.
         if (groundedObjs >= 10)
         {

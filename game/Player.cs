@@ -189,7 +189,7 @@ public class Player : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Refreshes the fameObj's UI with the Player's init data
+	/// Refreshes the player's UI with the Player's init data
 	/// </summary>
 	#region Setup
 	public void Setup()
@@ -326,10 +326,10 @@ public class Player : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the aproximate cost of fameObj upgrade for a given number of levels
+	/// Returns the aproximate cost of the player upgrade for a given number of levels
 	/// </summary>
 	/// <param name="levels">number of how many times to upgrade</param>
-	/// <returns>returns the aproximate cost of fameObj upgrade for a given number of levels</returns>
+	/// <returns>returns the aproximate cost of the player upgrade for a given number of levels</returns>
 	public double GetUpgradeCostValue(int levels)
 	{
 		double price = GetUpgradeCost();
@@ -386,7 +386,7 @@ public class Player : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// changes the name of fameObj by a keyboard
+	/// changes the name of the player by a keyboard
 	/// </summary>
 	public void ChangeName()
 	{

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Shakes the listed objects around their start positions, one shared random offset per tick.
+/// </summary>
 public class Shake : MonoBehaviour
 {
     public List<GameObject> shakeObj; //array of what to shake
 
-    /// <summary>
-    /// Shakes the listed objects around their start positions, one shared random offset per tick.
-    /// </summary>
     float shakeAmount = 0;
     float reduceRatio;
     List<Vector3> finalPos = new List<Vector3>();

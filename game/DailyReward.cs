@@ -30,7 +30,7 @@ public class DailyReward : MonoBehaviour
     public Sprite buttonOff;
     public Image buttonImage;
 
-    public DateTime lastDayCollectedDefault = new DateTime(1, 1, 1, 0, 0, 0);
+    public DateTime lastDayCollectedDefault = DateTime.MinValue;
 
     public bool isCollected;
     public bool isIncreased;

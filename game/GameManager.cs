@@ -48,9 +48,9 @@ public class GameManager : MonoBehaviour
     /// DateTime.MinValue is the default when nothing is saved, so the offline gap on a fresh save
     /// is measured from year one; CalculateTime caps that gap at seven days.
     /// </summary>
-    private DateTime enterTimeDefault = new DateTime(0001, 1, 1, 0, 0, 0);
+    private DateTime enterTimeDefault = DateTime.MinValue;
     public DateTime exitTime;
-    private DateTime exitTimeDefault = new DateTime(0001, 1, 1, 0, 0, 0);
+    private DateTime exitTimeDefault = DateTime.MinValue;
     public bool firstEnter;
     private static GameManager _instance;
     public int handOfMidas = 1;
@@ -67,12 +67,12 @@ public class GameManager : MonoBehaviour
     public double MaxNetWorth;
     public double oldTotalMoney;
     public DateTime cardShopTime;
-    private DateTime cardShopTimeDefault = new DateTime(0001, 1, 1, 0, 0, 0);
+    private DateTime cardShopTimeDefault = DateTime.MinValue;
     public int prestigeCount;
     public double lastPrestigeWorth;
     public double lastPrestigeBonus;
     public DateTime firstenterTime;
-    private DateTime firstEnterTimeDefault = new DateTime(0001, 1, 1, 0, 0, 0);
+    private DateTime firstEnterTimeDefault = DateTime.MinValue;
     public double maxBPPS;
     public double BPPS;
 
